@@ -1,3 +1,4 @@
+using Microsoft.AspNetCore.Components.WebAssembly.Hosting;
 using Tallabex.AspNetCore.Components.WebAssembly;
 using Tallabex.AspNetCore.WebAssembly.Theming.Navigation;
 using Tallabex.AspNetCore.WebAssembly.Theming.Routing;
@@ -17,6 +18,8 @@ public class GuestPortalBlazorModule : Module
 {
     public override void ConfigureServices(ServiceConfigurationContext context)
     {
+        // Program registers its host builder as a service; App is the root component of #app.
+        (context.Services.FirstOrDefault(d => d.ServiceType == typeof(WebAssemblyHostBuilder))?.ImplementationInstance as WebAssemblyHostBuilder)?.RootComponents.Add<App>("#app");
         ConfigureRouter(context);
         ConfigureState(context);
         ConfigureValidators(context);

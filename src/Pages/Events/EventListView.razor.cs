@@ -224,7 +224,7 @@ namespace Tallabex.GuestPortal.Blazor.Pages.Events
                     async () =>
                     {
                         var response = await Http.Request("events/upcoming", "Api")
-                            .AppendPathSegment(AppStore.Location.Value?.Id)
+                            .AppendPathSegment(AppStore.Location.Value?.Id.ToString() ?? string.Empty)
                             .ApplyMemoryCaching(new MemoryCacheEntryOptions { AbsoluteExpirationRelativeToNow = TimeSpan.FromSeconds(30) })
                             .InvalidateMemoryCaching(refresh)
                             .PostJsonAsync(filter, TokenSource.Token)

@@ -10,6 +10,7 @@ using Tallabex.GuestPortal.Shared.Pages;
 using Microsoft.AspNetCore.Components.Web;
 using Tallabex.Cms.Sites;
 using Tallabex.GuestPortal.Shared.Icons;
+using Tallabex.GuestPortal.Shared.Dialogs;
 
 namespace Tallabex.GuestPortal.Blazor.Pages.Locations;
 
@@ -45,11 +46,11 @@ public sealed class LocationPost : ContentPost<LocationPostDto>
     }
 
     /// <summary>
-    /// Bound to the "Contact us form" button; with an empty body, clicking has no visible effect
-    /// beyond the event round-trip.
+    /// Bound to the "Contact us form" button; opens the contact-us form for this location.
     /// </summary>
-    private void OpenDialog()
+    private async Task OpenDialog()
     {
+        await ModalService.ShowAsync<ContactUsDialog>("Contact us form");
     }
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
@@ -90,7 +91,7 @@ public sealed class LocationPost : ContentPost<LocationPostDto>
         {
             builder.OpenComponent<HeroBanners<SimpleHeroRegionDto>>(20);
             builder.AddAttribute(21, "Class", "h-[188px] md:h-auto xl:h-[540px] max-h-[540px] w-full");
-            builder.AddAttribute(22, "Hero", Page.Hero);
+            builder.AddAttribute(22, "Items", Page.Hero);
             builder.AddAttribute(23, "Image", Page.PrimaryImage);
             builder.AddAttribute(24, "Width", (int?)1024);
             // Keyed by page id so navigating to another location recreates the banner rather than

@@ -1,0 +1,16 @@
+// Stand-in for the Tallabex framework: the app navigation menu (options, contributors, items).
+using System.Collections.Generic;
+
+namespace Tallabex.AspNetCore.WebAssembly.Theming.Navigation;
+
+public class AppNavigationOptions
+{
+    public List<IMenuContributor> MenuContributors { get; set; } = new();
+}
+
+public interface IMenuContributor
+{
+    void ConfigureMenu(IList<AppMenuItem> items);
+}
+
+public record AppMenuItem(string Title, string Url);

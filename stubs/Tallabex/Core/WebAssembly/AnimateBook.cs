@@ -1,0 +1,19 @@
+// Stand-in for the Tallabex framework: CSS animation class names.
+using System;
+
+namespace Tallabex.AspNetCore.WebAssembly.Animation;
+
+public static class AnimateBook
+{
+    public enum ZoomEntrances
+    {
+        ZoomIn
+    }
+
+    /// <summary>ZoomEntrances.ZoomIn -> "animate__animated animate__zoomIn".</summary>
+    public static string Build(Enum animation)
+    {
+        string name = animation.ToString();
+        return "animate__animated animate__" + char.ToLowerInvariant(name[0]) + name[1..];
+    }
+}

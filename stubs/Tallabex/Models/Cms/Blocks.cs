@@ -1,0 +1,10 @@
+// Stand-in for the Tallabex framework: CMS content block.
+using System;
+namespace Tallabex.Cms.Blocks;
+
+public class BlockDto
+{
+    public Guid Id { get; set; }
+    public string? Title { get; set; }
+    public string? Html { get; set; }
+}

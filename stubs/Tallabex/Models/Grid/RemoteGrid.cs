@@ -1,0 +1,9 @@
+// Stand-in for the Tallabex framework: one page of a server-side grid (items plus total count).
+using System.Collections.Generic;
+namespace Tallabex.Grid;
+
+public class RemoteGrid<T>
+{
+    public List<T> Items { get; set; } = new();
+    public int TotalCount { get; set; }
+}

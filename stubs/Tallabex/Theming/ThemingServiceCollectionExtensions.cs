@@ -1,0 +1,15 @@
+// Stand-in for the Tallabex framework: registers the theming services.
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.DependencyInjection.Extensions;
+
+namespace Tallabex.AspNetCore.WebAssembly.Theming;
+
+public static class ThemingServiceCollectionExtensions
+{
+    /// <summary>Registers the theme manager over the registered ITheme services (the product registers those).</summary>
+    public static IServiceCollection AddTallabexTheming(this IServiceCollection services)
+    {
+        services.TryAddSingleton<IThemeManager, DefaultThemeManager>();
+        return services;
+    }
+}
