@@ -7,6 +7,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Tallabex.AspNetCore.Components.WebAssembly;
 using Tallabex.AspNetCore.Components.WebAssembly.Security;
 using Tallabex.GuestPortal.Blazor;
+using Tallabex.Modularity;
 
 namespace Tallabex.GuestPortal.Tests;
 
@@ -36,7 +37,7 @@ public abstract class GuestPortalTestContext : BunitContext
 
     private readonly Dictionary<string, object[]> _answers = new();
 
-    /// <summary>Answers the calls to the path (and below it) with each body in turn, the last one repeating.</summary>
+    /// <summary>Answers the calls to the path (and below it) with each body in turn (a number is a failing status), the last one repeating.</summary>
     protected void Answer(string path, params object[] bodies) => _answers[path] = bodies;
 
     protected async Task<IRenderedComponent<App>> StartAsync(string url = "/", string? guest = null)
@@ -45,10 +46,14 @@ public abstract class GuestPortalTestContext : BunitContext
         {
             var setup = Api.ForCallsTo("http://localhost/" + path, "http://localhost/" + path + "/*", "http://localhost/" + path + "?*");
             foreach (var body in bodies)
-                setup.RespondWithJson(body);
+                if (body is int status)
+                    setup.RespondWith("failed", status);
+                else
+                    setup.RespondWithJson(body);
         }
         Services.GetRequiredService<NavigationManager>().NavigateTo(url);
         await Program.InitializeApplicationAsync(Services);
+        await Services.GetRequiredService<IModuleStartup>().StartAsync();
         if (guest != null)
             await Services.GetRequiredService<TokenAuthenticationStateProvider>().SignInAsync(guest, guest, "token-" + guest);
         return Render<App>();

@@ -1,5 +1,4 @@
-// Stand-in for the Tallabex framework: country list options (bound from shared/countries.json).
-using System.Collections.Generic;
+// Stand-in for the Tallabex framework: the country options bound from shared/countries.json.
 namespace Tallabex.Ordering;
 
 public class CountriesDto
