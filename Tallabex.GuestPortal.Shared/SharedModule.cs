@@ -6,21 +6,16 @@ using Tallabex.Modularity;
 
 namespace Tallabex.GuestPortal.Shared;
 
-/// <summary>
-/// Registers the guest portal's shared services and makes this assembly's routable pages known to the router.
-/// </summary>
 public class SharedModule : Module
 {
     public override void ConfigureServices(ServiceConfigurationContext context)
     {
         context.Services.AddScoped<IContentStore, ContentStore>();
         context.Services.AddScoped<IAppStore, AppStore>();
-
-        Configure<RouterOptions>(options =>
+        // Makes this assembly's pages known to the router.
+        Configure<RouterOptions>(o =>
         {
-            var assembly = typeof(SharedModule).Assembly;
-            if (!options.AdditionalAssemblies.Contains(assembly))
-                options.AdditionalAssemblies.Add(assembly);
+            if (!o.AdditionalAssemblies.Contains(typeof(SharedModule).Assembly)) o.AdditionalAssemblies.Add(typeof(SharedModule).Assembly);
         });
     }
 }

@@ -6,31 +6,16 @@ using Tallabex.Cms.Models;
 
 namespace Tallabex.GuestPortal.Shared.Components;
 
-/// <summary>
-/// An <c>&lt;img&gt;</c> for an image address. IHasImage carries no address of its own, so only the string
-/// form renders an image.
-/// </summary>
+// IHasImage carries no address, so only a string renders an image.
 public class Img : ComponentBase
 {
-    [Inject]
-    public IUrlHelper UrlHelper { get; set; } = default!;
+    [Inject] public IUrlHelper UrlHelper { get; set; } = default!;
+    [Parameter] public string? Class { get; set; }
+    [Parameter] public OneOf<IHasImage, string> Image { get; set; }
 
-    [Parameter]
-    public string? Class { get; set; }
-
-    [Parameter]
-    public OneOf<IHasImage, string> Image { get; set; }
-
-    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    protected override void BuildRenderTree(RenderTreeBuilder b)
     {
-        if (!Image.TryPickT1(out var url, out _) || string.IsNullOrEmpty(url))
-            return;
-
-        builder.OpenElement(0, "img");
-        builder.AddAttribute(1, "class", Class);
-        builder.AddAttribute(2, "src", UrlHelper.ToImageUrl(url));
-        builder.AddAttribute(3, "alt", "");
-        builder.AddAttribute(4, "loading", "lazy");
-        builder.CloseElement();
+        if (Image.TryPickT1(out var url, out _) && !string.IsNullOrEmpty(url))
+            b.El(0, "img", null, ("class", Class), ("src", UrlHelper.ToImageUrl(url)), ("alt", ""), ("loading", "lazy"));
     }
 }

@@ -1,10 +1,6 @@
-using System;
 using System.Globalization;
-using System.Linq;
-using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Microsoft.AspNetCore.Components.Web;
 using Tallabex.AspNetCore.WebAssembly.Theming.Components;
 using Tallabex.GuestPortal.Events.Dtos;
 using Tallabex.GuestPortal.Shared.Models;
@@ -12,23 +8,13 @@ using Tallabex.GuestPortal.Shared.Stores;
 
 namespace Tallabex.GuestPortal.Shared.Dialogs;
 
-/// <summary>
-/// The event filter: dates, gender and competition, prefilled from the app store. "Apply" closes the dialog
-/// with a FilterDataModel; "Cancel" cancels it.
-/// </summary>
+// Prefilled from the app store; "Apply" closes with a FilterDataModel.
 public class EventFilterDialog : ComponentBase
 {
-    private const string DateFormat = "yyyy-MM-dd";
-
-    [Inject]
-    public IAppStore AppStore { get; set; } = default!;
-
-    [CascadingParameter]
-    public IModalReference Modal { get; set; } = default!;
-
+    [Inject] public IAppStore AppStore { get; set; } = default!;
+    [CascadingParameter] public IModalReference Modal { get; set; } = default!;
     private FilterDataDto _filterData = new();
-    private DateTime? _dateFrom;
-    private DateTime? _dateTo;
+    private DateTime? _dateFrom, _dateTo;
     private string? _gender;
     private Guid? _competitionId;
 
@@ -41,98 +27,51 @@ public class EventFilterDialog : ComponentBase
         _filterData = await AppStore.GetFilterDataAsync();
     }
 
-    private void Apply()
+    private void Apply() => Modal.Close(new FilterDataModel
     {
-        Modal.Close(new FilterDataModel
-        {
-            DateFrom = _dateFrom,
-            DateTo = _dateTo,
-            Gender = string.IsNullOrEmpty(_gender) ? null : _gender,
-            Competition = _filterData.Competitions.FirstOrDefault(c => c.Id == _competitionId)
-                ?? (AppStore.Competition.Value?.Id == _competitionId ? AppStore.Competition.Value : null),
-        });
+        DateFrom = _dateFrom,
+        DateTo = _dateTo,
+        Gender = string.IsNullOrEmpty(_gender) ? null : _gender,
+        Competition = _filterData.Competitions.FirstOrDefault(c => c.Id == _competitionId)
+            ?? (AppStore.Competition.Value?.Id == _competitionId ? AppStore.Competition.Value : null),
+    });
+
+    protected override void BuildRenderTree(RenderTreeBuilder b)
+    {
+        b.Open(0, "div", ("class", "event-filter grid gap-4"));
+        Date(b, 2, "dateFrom", "Date from", _dateFrom, v => _dateFrom = v);
+        Date(b, 10, "dateTo", "Date to", _dateTo, v => _dateTo = v);
+        b.Label(18, "gender", "Gender");
+        b.Open(21, "select", ("id", "gender"), ("value", _gender ?? ""),
+            ("onchange", EventCallback.Factory.CreateBinder(this, v => _gender = string.IsNullOrEmpty(v) ? null : v, _gender ?? "")));
+        b.SetUpdatesAttributeName("value");
+        Option(b, "", "All", string.IsNullOrEmpty(_gender));
+        foreach (var g in _filterData.Genders) Option(b, g, g, g == _gender);
+        b.CloseElement();
+        b.Label(33, "competition", "Competition");
+        b.Open(36, "select", ("id", "competition"), ("value", _competitionId?.ToString() ?? ""),
+            ("onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => _competitionId = Guid.TryParse(e.Value?.ToString(), out var id) ? id : null)));
+        Option(b, "", "All", _competitionId is null);
+        foreach (var c in _filterData.Competitions) Option(b, c.Id.ToString(), c.Name, c.Id == _competitionId);
+        b.CloseElement();
+        b.Open(48, "div", ("class", "flex gap-4 justify-end"));
+        b.Button(50, "btn btn-secondary", "Cancel", () => Modal.Cancel());
+        b.Button(55, "btn btn-primary", "Apply", Apply);
+        b.CloseElement();
+        b.CloseElement();
     }
 
-    private void Cancel() => Modal.Cancel();
-
-    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    private void Date(RenderTreeBuilder b, int s, string id, string label, DateTime? value, Action<DateTime?> set)
     {
-        builder.OpenElement(0, "div");
-        builder.AddAttribute(1, "class", "event-filter grid gap-4");
-
-        AddLabel(builder, 2, "dateFrom", "Date from");
-        builder.OpenElement(5, "input");
-        builder.AddAttribute(6, "id", "dateFrom");
-        builder.AddAttribute(7, "type", "date");
-        builder.AddAttribute(8, "value", BindConverter.FormatValue(_dateFrom, DateFormat, CultureInfo.InvariantCulture));
-        builder.AddAttribute(9, "onchange", EventCallback.Factory.CreateBinder(this, value => _dateFrom = value, _dateFrom, DateFormat, CultureInfo.InvariantCulture));
-        builder.SetUpdatesAttributeName("value");
-        builder.CloseElement();
-
-        AddLabel(builder, 10, "dateTo", "Date to");
-        builder.OpenElement(13, "input");
-        builder.AddAttribute(14, "id", "dateTo");
-        builder.AddAttribute(15, "type", "date");
-        builder.AddAttribute(16, "value", BindConverter.FormatValue(_dateTo, DateFormat, CultureInfo.InvariantCulture));
-        builder.AddAttribute(17, "onchange", EventCallback.Factory.CreateBinder(this, value => _dateTo = value, _dateTo, DateFormat, CultureInfo.InvariantCulture));
-        builder.SetUpdatesAttributeName("value");
-        builder.CloseElement();
-
-        AddLabel(builder, 18, "gender", "Gender");
-        builder.OpenElement(21, "select");
-        builder.AddAttribute(22, "id", "gender");
-        builder.AddAttribute(23, "value", _gender ?? "");
-        builder.AddAttribute(24, "onchange", EventCallback.Factory.CreateBinder(this, value => _gender = string.IsNullOrEmpty(value) ? null : value, _gender ?? ""));
-        builder.SetUpdatesAttributeName("value");
-        AddOption(builder, 25, "", "All", string.IsNullOrEmpty(_gender));
-        foreach (var gender in _filterData.Genders)
-            AddOption(builder, 29, gender, gender, gender == _gender);
-        builder.CloseElement();
-
-        AddLabel(builder, 33, "competition", "Competition");
-        builder.OpenElement(36, "select");
-        builder.AddAttribute(37, "id", "competition");
-        builder.AddAttribute(38, "value", _competitionId?.ToString() ?? "");
-        builder.AddAttribute(39, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this,
-            e => _competitionId = Guid.TryParse(e.Value?.ToString(), out var id) ? id : null));
-        AddOption(builder, 40, "", "All", _competitionId is null);
-        foreach (var competition in _filterData.Competitions)
-            AddOption(builder, 44, competition.Id.ToString(), competition.Name, competition.Id == _competitionId);
-        builder.CloseElement();
-
-        builder.OpenElement(48, "div");
-        builder.AddAttribute(49, "class", "flex gap-4 justify-end");
-        builder.OpenElement(50, "button");
-        builder.AddAttribute(51, "type", "button");
-        builder.AddAttribute(52, "class", "btn btn-secondary");
-        builder.AddAttribute(53, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, Cancel));
-        builder.AddContent(54, "Cancel");
-        builder.CloseElement();
-        builder.OpenElement(55, "button");
-        builder.AddAttribute(56, "type", "button");
-        builder.AddAttribute(57, "class", "btn btn-primary");
-        builder.AddAttribute(58, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, Apply));
-        builder.AddContent(59, "Apply");
-        builder.CloseElement();
-        builder.CloseElement();
-
-        builder.CloseElement();
+        const string F = "yyyy-MM-dd";
+        var c = CultureInfo.InvariantCulture;
+        b.Label(s, id, label);
+        b.Open(s + 3, "input", ("id", id), ("type", "date"), ("value", BindConverter.FormatValue(value, F, c)),
+            ("onchange", EventCallback.Factory.CreateBinder(this, set, value, F, c)));
+        b.SetUpdatesAttributeName("value");
+        b.CloseElement();
     }
 
-    private static void AddLabel(RenderTreeBuilder builder, int sequence, string forId, string text)
-    {
-        builder.OpenElement(sequence, "label");
-        builder.AddAttribute(sequence + 1, "for", forId);
-        builder.AddContent(sequence + 2, text);
-        builder.CloseElement();
-    }
-
-    private static void AddOption(RenderTreeBuilder builder, int sequence, string value, string? text, bool selected)
-    {
-        builder.OpenElement(sequence, "option");
-        builder.AddAttribute(sequence + 1, "value", value);
-        builder.AddAttribute(sequence + 2, "selected", selected);
-        builder.AddContent(sequence + 3, text);
-        builder.CloseElement();
-    }
+    private static void Option(RenderTreeBuilder b, string value, string? text, bool selected)
+        => b.El(40, "option", text, ("value", value), ("selected", selected));
 }

@@ -1,10 +1,7 @@
-using System;
-using System.Collections.Generic;
 using Tallabex.Cms.Fields;
 
 namespace Tallabex.GuestPortal.Events.Dtos;
 
-/// <summary>What upcoming and confirmed events share.</summary>
 public class EventContentDto
 {
     public Guid Id { get; set; }
@@ -18,27 +15,22 @@ public class EventContentDto
     public DateTime? LastOrderDate { get; set; }
     public DateTime? GoLiveDate { get; set; }
     public bool CanCancel { get; set; }
-}
-
-/// <summary>A future event the guest has not confirmed for the location.</summary>
-public class UpcomingEventDto : EventContentDto
-{
     public bool ConfirmAttendance { get; set; }
     public bool IsAdditional { get; set; }
     public DateTime? SelectingEventCutOff { get; set; }
+}
+
+// A future event the guest has not booked for the location.
+public class UpcomingEventDto : EventContentDto
+{
     public int? EventLimit { get; set; }
 }
 
-/// <summary>An event booked for the guest's location.</summary>
 public class ConfirmedEventDto : EventContentDto
 {
-    public bool ConfirmAttendance { get; set; }
-    public bool IsAdditional { get; set; }
-    public DateTime? SelectingEventCutOff { get; set; }
     public bool IsOrderPlaced { get; set; }
 }
 
-/// <summary>The CMS post of an event.</summary>
 public class EventPostDto
 {
     public string Slug { get; set; } = "";
@@ -70,7 +62,6 @@ public record ConfirmEventAttendanceDto(Guid EventId, Guid StashId, bool IsAddit
 
 public record UnConfirmEventAttendanceDto(Guid EventId, Guid StashId);
 
-/// <summary>The choices offered by the event filter.</summary>
 public class FilterDataDto
 {
     public List<SaleGroupFilterItemDto> SaleGroups { get; set; } = new();

@@ -1,10 +1,8 @@
-using System.Collections.Generic;
 using Tallabex.Cms.Posts;
 using Tallabex.Ordering.Stashes.Dtos;
 
 namespace Tallabex.GuestPortal.Hospitality;
 
-/// <summary>The signed-in guest's locations and the groups of stashes that share seats.</summary>
 public class LocationListDto
 {
     public List<LocationItemDto> Stashes { get; set; } = new();

@@ -1,6 +1,4 @@
 namespace Tallabex.GuestPortal.Shared.Events;
 
-/// <summary>
-/// Published through the message broker when the guest confirms or cancels attendance of an event.
-/// </summary>
+// Published through the message broker when the guest confirms or cancels attendance.
 public record EventConfirmationChanged(bool IsConfirmed);

@@ -3,16 +3,12 @@ using Microsoft.AspNetCore.Components.Rendering;
 
 namespace Tallabex.GuestPortal.Shared.Layout;
 
-/// <summary>
-/// Layout without menu or user bar, for pages shown to guests who are not signed in.
-/// </summary>
 public class AnonymousLayout : LayoutComponentBase
 {
-    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    protected override void BuildRenderTree(RenderTreeBuilder b)
     {
-        builder.OpenElement(0, "main");
-        builder.AddAttribute(1, "class", "anonymous-layout");
-        builder.AddContent(2, Body);
-        builder.CloseElement();
+        b.Open(0, "main", ("class", "anonymous-layout"));
+        b.AddContent(2, Body);
+        b.CloseElement();
     }
 }

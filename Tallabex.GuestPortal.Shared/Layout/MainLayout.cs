@@ -1,28 +1,18 @@
-using System;
-using System.Collections.Generic;
-using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
-using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Options;
 using Tallabex.AspNetCore.Components.WebAssembly.Security;
+using Tallabex.AspNetCore.WebAssembly.Theming.Components;
 using Tallabex.AspNetCore.WebAssembly.Theming.Navigation;
 using Tallabex.GuestPortal.Shared.Pages.Auth;
 
 namespace Tallabex.GuestPortal.Shared.Layout;
 
-/// <summary>
-/// The app menu (from the menu contributors), the signed-in guest's name with a sign-out button, and the page.
-/// </summary>
 public class MainLayout : LayoutComponentBase, IDisposable
 {
-    [Inject]
-    public IOptions<AppNavigationOptions> NavigationOptions { get; set; } = default!;
-
-    [Inject]
-    public TokenAuthenticationStateProvider AuthenticationStateProvider { get; set; } = default!;
-
+    [Inject] public IOptions<AppNavigationOptions> NavigationOptions { get; set; } = default!;
+    [Inject] public TokenAuthenticationStateProvider AuthenticationStateProvider { get; set; } = default!;
     private readonly List<AppMenuItem> _menu = new();
     private string? _userName;
 
@@ -30,7 +20,6 @@ public class MainLayout : LayoutComponentBase, IDisposable
     {
         foreach (var contributor in NavigationOptions.Value.MenuContributors)
             contributor.ConfigureMenu(_menu);
-
         AuthenticationStateProvider.AuthenticationStateChanged += OnAuthenticationStateChanged;
         _userName = GetUserName(await AuthenticationStateProvider.GetAuthenticationStateAsync());
     }
@@ -45,61 +34,33 @@ public class MainLayout : LayoutComponentBase, IDisposable
         });
     }
 
-    /// <summary>The signed-in guest's name (the Name claim); null when nobody is signed in.</summary>
+    // The Name claim; null when nobody is signed in.
     private static string? GetUserName(AuthenticationState state)
         => state.User.Identity?.IsAuthenticated == true ? state.User.Identity.Name ?? "" : null;
 
-    private Task SignOutAsync() => AuthenticationStateProvider.SignOutAsync();
-
-    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    protected override void BuildRenderTree(RenderTreeBuilder b)
     {
-        builder.OpenElement(0, "header");
-        builder.AddAttribute(1, "class", "app-header");
-
-        builder.OpenElement(2, "nav");
-        builder.AddAttribute(3, "class", "app-menu");
-        foreach (var item in _menu)
-        {
-            builder.OpenElement(4, "a");
-            builder.AddAttribute(5, "href", item.Url);
-            builder.AddContent(6, item.Title);
-            builder.CloseElement();
-        }
-        builder.CloseElement();
-
-        builder.OpenElement(7, "div");
-        builder.AddAttribute(8, "class", "app-user");
+        b.Open(0, "header", ("class", "app-header"));
+        b.Open(2, "nav", ("class", "app-menu"));
+        foreach (var item in _menu) b.El(4, "a", item.Title, ("href", item.Url));
+        b.CloseElement();
+        b.Open(7, "div", ("class", "app-user"));
         if (_userName is not null)
         {
-            builder.OpenElement(9, "span");
-            builder.AddAttribute(10, "class", "app-user-name");
-            builder.AddContent(11, _userName);
-            builder.CloseElement();
-            builder.OpenElement(12, "button");
-            builder.AddAttribute(13, "type", "button");
-            builder.AddAttribute(14, "class", "btn btn-sm");
-            builder.AddAttribute(15, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, SignOutAsync));
-            builder.AddContent(16, "Sign out");
-            builder.CloseElement();
+            b.El(9, "span", _userName, ("class", "app-user-name"));
+            b.Button(12, "btn btn-sm", "Sign out", () => AuthenticationStateProvider.SignOutAsync());
         }
         else
-        {
-            builder.OpenElement(17, "a");
-            builder.AddAttribute(18, "href", SignInPage.Route);
-            builder.AddContent(19, "Sign in");
-            builder.CloseElement();
-        }
-        builder.CloseElement();
-
-        builder.CloseElement();
-
-        builder.OpenElement(20, "main");
-        builder.AddContent(21, Body);
-        builder.CloseElement();
+            b.El(17, "a", "Sign in", ("href", SignInPage.Route));
+        b.CloseElement();
+        b.CloseElement();
+        b.Open(20, "main");
+        // Alerts of pages that have no PageAlert of their own.
+        b.OpenComponent<PageAlert>(22);
+        b.CloseComponent();
+        b.AddContent(21, Body);
+        b.CloseElement();
     }
 
-    public void Dispose()
-    {
-        AuthenticationStateProvider.AuthenticationStateChanged -= OnAuthenticationStateChanged;
-    }
+    public void Dispose() => AuthenticationStateProvider.AuthenticationStateChanged -= OnAuthenticationStateChanged;
 }

@@ -1,18 +1,11 @@
-using System;
 using Tallabex.GuestPortal.Events.Dtos;
 
 namespace Tallabex.GuestPortal.Shared.Models;
 
-/// <summary>
-/// The event filter chosen in the filter dialog.
-/// </summary>
 public class FilterDataModel
 {
     public DateTime? DateFrom { get; set; }
-
     public DateTime? DateTo { get; set; }
-
     public string? Gender { get; set; }
-
     public CompetitionFilterItemDto? Competition { get; set; }
 }

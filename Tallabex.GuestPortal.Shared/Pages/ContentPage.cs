@@ -1,5 +1,3 @@
-using System;
-using System.Threading.Tasks;
 using Flurl.Http;
 using Microsoft.AspNetCore.Components;
 using Tallabex.Cms.Models;
@@ -8,49 +6,36 @@ using Tallabex.GuestPortal.Shared.Services;
 
 namespace Tallabex.GuestPortal.Shared.Pages;
 
-/// <summary>
-/// A page whose content is the CMS page <c>cms/pages/{Slug}</c>. On error the alert shows it and Page stays null.
-/// </summary>
+// The CMS page cms/pages/{Slug};
+// a failed load reaches BaseView's page alert and Page stays null.
 public class ContentPage<TPage> : BasePage where TPage : PageInfoDto
 {
     private bool _loaded;
     private string? _loadedSlug;
-
     public virtual string? Slug { get; set; }
-
     public new TPage? Page => base.Page as TPage;
-
-    [Inject]
-    public IContentStore ContentStore { get; set; } = default!;
+    [Inject] public IContentStore ContentStore { get; set; } = default!;
 
     protected override async Task OnInitAsync()
     {
         await base.OnInitAsync();
-        await LoadPageAsync();
+        await LoadAsync();
     }
 
-    /// <summary>
-    /// The router keeps the component when only the slug parameter changes, so a new slug loads its page here.
-    /// </summary>
+    // The router keeps the component when only the slug changes.
     protected override async Task OnParametersSetAsync()
     {
         await base.OnParametersSetAsync();
         if (_loaded && _loadedSlug != Slug)
-            await LoadPageAsync();
+            try { await LoadAsync(); }
+            catch (Exception ex) { await AlertErrorAsync(ex); }
     }
 
-    private async Task LoadPageAsync()
+    private async Task LoadAsync()
     {
         _loaded = true;
         _loadedSlug = Slug;
-        try
-        {
-            SetPage(await Http.Request($"cms/pages/{Slug}", "Api").GetJsonAsync<TPage>());
-        }
-        catch (Exception ex)
-        {
-            SetPage(null);
-            await AlertErrorAsync(ex);
-        }
+        SetPage(null);
+        SetPage(await Http.Request($"cms/pages/{Slug}", "Api").GetJsonAsync<TPage>());
     }
 }

@@ -4,14 +4,9 @@ using Tallabex.Cms.Sites;
 
 namespace Tallabex.GuestPortal.Shared.Services;
 
-/// <summary>
-/// Site-wide CMS content (menu and site settings), loaded once per client session.
-/// </summary>
+// Null until loaded or when loading failed.
 public interface IContentStore
 {
-    /// <summary>The CMS menu; null until loaded or when loading failed.</summary>
     IReadOnlyReactiveProperty<MenuDto?> Menu { get; }
-
-    /// <summary>The hospitality site content; null until loaded or when loading failed.</summary>
     IReadOnlyReactiveProperty<HospitalitySiteDto?> Site { get; }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the guest portal's back end: sign-in, settings, the guest's locations and inventory, itineraries, theme save.
+// Stand-in for the guest portal's back end: sign-in, settings, the guest's locations and inventory, itineraries, theme save, CMS.
 using System.Text.Json.Nodes;
 using Tallabex.Grid;
 using Tallabex.GuestPortal.Hospitality;
@@ -8,63 +8,40 @@ namespace GuestPortal.Api;
 
 public record LoginRequest(string? UserName, string? Password);
 
+public record ContactUsRequest(string? LocationSlug, string? Message);
+
 public static class GuestEndpoints
 {
     public static void MapGuestEndpoints(this RouteGroupBuilder api)
     {
         api.MapPost("account/login", (LoginRequest body, Store store) =>
-        {
-            var guest = store.FindGuest(body.UserName);
-            if (guest is null || guest.Password != body.Password)
-            {
-                return Results.Json(new { error = "Invalid user name or password." }, statusCode: StatusCodes.Status401Unauthorized);
-            }
-            return Results.Ok(new { token = store.IssueToken(guest), userName = guest.UserName, name = guest.Name });
-        });
+            store.FindGuest(body.UserName) is { } guest && guest.Password == body.Password
+                ? Results.Ok(new { token = store.IssueToken(guest), userName = guest.UserName, name = guest.Name })
+                : Results.Json(new { error = "Invalid user name or password." }, statusCode: 401));
 
-        api.MapGet("settings", (Store store) => Results.Text(store.Data.Settings.ToJsonString(), "application/json"));
+        api.MapGet("settings", (Store store) => Results.Text(store.Settings.ToJsonString(), "application/json"));
 
         api.MapGet("stashes/guest-stashes", (Store store, HttpContext http) =>
         {
-            if (store.CurrentGuest(http) is not { } guest)
-            {
-                return Errors.SignIn();
-            }
+            if (store.CurrentGuest(http) is not { } guest) return Errors.SignIn();
             var stashes = store.StashesOf(guest).ToList();
-            var ids = stashes.Select(s => s.Id).ToHashSet();
             return Results.Ok(new LocationListDto
             {
-                Stashes = stashes.Select(s => new LocationItemDto
-                {
-                    Stash = s.ToDto(),
-                    LocationPost = s.LocationPostSlug is null ? null : store.FindPost("locations", s.LocationPostSlug),
-                }).ToList(),
-                // Each group that holds one of the guest's stashes, with the guest's stashes in it.
-                SharedStashes = store.Data.SharedStashGroups
-                    .Select(group => stashes.Where(s => group.Contains(s.Id)).Select(s => s.ToDto()).ToList())
-                    .Where(group => group.Count > 0)
-                    .Select(group => new SharedStashGroupDto { SharedStashes = group })
-                    .ToList(),
+                Stashes = stashes.Select(s => new LocationItemDto { Stash = s.ToDto(), LocationPost = s.LocationPostSlug is null ? null : store.FindPost("locations", s.LocationPostSlug) }).ToList(),
+                SharedStashes = store.SharedStashGroups
+                    .Select(g => stashes.Where(s => g.Contains(s.Id)).Select(s => s.ToDto()).ToList())
+                    .Where(g => g.Count > 0)
+                    .Select(g => new SharedStashGroupDto { SharedStashes = g }).ToList(),
             });
         });
 
-        // Paged and sorted as the grid asks: skipCount, maxResultCount and sorting ("Name asc", "Quantity desc", ...).
         api.MapGet("guestinventory/list", (int? skipCount, int? maxResultCount, string? sorting, Store store, HttpContext http) =>
         {
-            if (store.CurrentGuest(http) is not { } guest)
-            {
-                return Errors.SignIn();
-            }
-            var items = store.Data.Inventory.FirstOrDefault(i => string.Equals(i.Key, guest.UserName, StringComparison.OrdinalIgnoreCase)).Value
-                ?? new List<GuestInventoryDto>();
+            if (store.CurrentGuest(http) is not { } guest) return Errors.SignIn();
+            var items = store.Inventory.FirstOrDefault(i => Store.Is(i.Key, guest.UserName)).Value ?? [];
             var parts = (sorting ?? "Name asc").Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            var descending = parts.Length > 1 && parts[1].Equals("desc", StringComparison.OrdinalIgnoreCase);
-            IEnumerable<GuestInventoryDto> sorted = parts[0].ToLowerInvariant() switch
-            {
-                "quantity" => descending ? items.OrderByDescending(i => i.Quantity) : items.OrderBy(i => i.Quantity),
-                "description" => descending ? items.OrderByDescending(i => i.Description) : items.OrderBy(i => i.Description),
-                _ => descending ? items.OrderByDescending(i => i.Name) : items.OrderBy(i => i.Name),
-            };
+            Func<GuestInventoryDto, IComparable> key = parts[0].ToLowerInvariant() switch { "quantity" => i => i.Quantity, "description" => i => i.Description, _ => i => i.Name };
+            var sorted = parts.Length > 1 && Store.Is(parts[1], "desc") ? items.OrderByDescending(key) : items.OrderBy(key);
             return Results.Ok(new RemoteGrid<GuestInventoryDto>
             {
                 Items = sorted.Skip(Math.Max(0, skipCount ?? 0)).Take(Math.Clamp(maxResultCount ?? 10, 1, 1000)).ToList(),
@@ -72,23 +49,16 @@ public static class GuestEndpoints
             });
         });
 
-        api.MapGet("reports/download-pdf", (string? filePath, Store store) =>
+        // Only a bare file name inside the itineraries folder.
+        api.MapGet("reports/download-pdf", (string? filePath) =>
         {
-            if (string.IsNullOrWhiteSpace(filePath))
-            {
-                return Errors.NotFound("File not found.");
-            }
-            // A bare file name inside the itineraries folder; anything with a path in it is refused.
+            if (string.IsNullOrWhiteSpace(filePath)) return Errors.NotFound("File not found.");
             if (filePath.IndexOfAny(['/', '\\']) >= 0 || filePath is "." or ".." || Path.GetFileName(filePath) != filePath)
-            {
                 return Errors.BadRequest("Invalid file name.");
-            }
-            var fullPath = Path.GetFullPath(Path.Combine(store.ItinerariesFolder, filePath));
-            if (!fullPath.StartsWith(Path.GetFullPath(store.ItinerariesFolder) + Path.DirectorySeparatorChar) || !File.Exists(fullPath))
-            {
-                return Errors.NotFound("File not found.");
-            }
-            return Results.File(fullPath, "application/pdf", filePath);
+            var folder = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "itineraries")) + Path.DirectorySeparatorChar;
+            var path = Path.GetFullPath(folder + filePath);
+            return path.StartsWith(folder) && File.Exists(path)
+                ? Results.File(path, "application/pdf", filePath) : Errors.NotFound("File not found.");
         });
 
         api.MapPost("application-configuration/update-theme/{name}", (string name, JsonObject theme, ThemeStore themes) =>
@@ -97,12 +67,33 @@ public static class GuestEndpoints
             return Results.Ok(new { success = true, data = true });
         });
     }
+
+    // A 1×1 light-grey PNG, answered for every media name.
+    private static readonly byte[] Placeholder = Convert.FromBase64String(
+        "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGO4efMmAAUaAoy1sJipAAAAAElFTkSuQmCC");
+
+    public static void MapCmsEndpoints(this RouteGroupBuilder api)
+    {
+        api.MapGet("cms/pages/{slug}", (string slug, Store store) =>
+            store.LandingPages.TryGetValue(slug, out var landing) ? Results.Ok(landing)
+            : store.LocationPages.TryGetValue(slug, out var locations) ? Results.Ok(locations)
+            : Errors.NotFound("Page not found."));
+        api.MapGet("cms/posts/{pageSlug}/{slug}", (string pageSlug, string slug, Store store) =>
+            store.FindPost(pageSlug, slug) is { } post ? Results.Ok(post) : Errors.NotFound("Page not found."));
+        api.MapGet("cms/menu", (Store store) => store.Menu);
+        api.MapGet("cms/site", (Store store) => store.Site);
+        api.MapGet("media/{**name}", (string name) => Results.File(Placeholder, "image/png"));
+        api.MapPost("cms/contact-us", (ContactUsRequest body, Store store, HttpContext http, ILogger<Store> logger) =>
+        {
+            if (string.IsNullOrWhiteSpace(body.Message)) return Errors.BadRequest("Please enter a message.");
+            var guest = store.CurrentGuest(http)?.UserName ?? "an anonymous guest";
+            store.ContactMessages.Add((guest, body.LocationSlug, body.Message.Trim()));
+            logger.LogInformation("Contact message from {Guest} about {Location}: {Message}", guest, body.LocationSlug, body.Message.Trim());
+            return Results.Ok(new { success = true });
+        });
+    }
 }
 
-/// <summary>
-/// The themes document that /themes.json serves: the client's published themes.json, with each theme
-/// saved through the API stored under Themes:{name}.
-/// </summary>
 public class ThemeStore
 {
     private readonly JsonObject _document;
@@ -111,28 +102,17 @@ public class ThemeStore
     {
         var file = environment.WebRootFileProvider.GetFileInfo("themes.json");
         using var stream = file.Exists ? file.CreateReadStream() : null;
-        _document = (stream is null ? null : JsonNode.Parse(stream) as JsonObject) ?? new JsonObject();
+        _document = (stream is null ? null : JsonNode.Parse(stream) as JsonObject) ?? new();
     }
 
     public void Save(string name, JsonObject theme)
     {
         lock (_document)
         {
-            if (_document["Themes"] is not JsonObject themes)
-            {
-                _document["Themes"] = themes = new JsonObject();
-            }
-            // Configuration keys ignore case, so replace a theme saved under another spelling.
-            var key = themes.Select(t => t.Key).FirstOrDefault(k => string.Equals(k, name, StringComparison.OrdinalIgnoreCase)) ?? name;
-            themes[key] = theme.DeepClone();
+            if (_document["Themes"] is not JsonObject themes) _document["Themes"] = themes = new JsonObject();
+            themes[themes.Select(t => t.Key).FirstOrDefault(k => Store.Is(k, name)) ?? name] = theme.DeepClone();
         }
     }
 
-    public string ToJson()
-    {
-        lock (_document)
-        {
-            return _document.ToJsonString();
-        }
-    }
+    public string ToJson() { lock (_document) return _document.ToJsonString(); }
 }

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.Linq;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Tallabex.Cms.Fields;
@@ -7,66 +5,39 @@ using Tallabex.GuestPortal.Shared.ContentManagement.Fields;
 
 namespace Tallabex.GuestPortal.Shared.ContentManagement.Blocks;
 
-/// <summary>
-/// Hero banners: each item rendered through ChildContent. Without ChildContent the Image is shown for each
-/// item, and once when there are no items.
-/// </summary>
+// Each item through ChildContent; without it the Image, for each item or once when there are none.
 public class HeroBanners<TItem> : ComponentBase
 {
-    [Parameter]
-    public string? Class { get; set; }
+    [Parameter] public string? Class { get; set; }
+    [Parameter] public IEnumerable<TItem>? Items { get; set; }
+    [Parameter] public ImageFieldDto? Image { get; set; }
+    [Parameter] public int? Width { get; set; }
+    [Parameter] public int? Height { get; set; }
+    [Parameter] public RenderFragment<TItem>? ChildContent { get; set; }
 
-    [Parameter]
-    public IEnumerable<TItem>? Items { get; set; }
-
-    [Parameter]
-    public ImageFieldDto? Image { get; set; }
-
-    [Parameter]
-    public int? Width { get; set; }
-
-    [Parameter]
-    public int? Height { get; set; }
-
-    [Parameter]
-    public RenderFragment<TItem>? ChildContent { get; set; }
-
-    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    protected override void BuildRenderTree(RenderTreeBuilder b)
     {
-        var items = Items?.ToList() ?? new List<TItem>();
-
-        builder.OpenElement(0, "div");
-        builder.AddAttribute(1, "class", "hero-banners " + Class);
-
-        if (items.Count == 0)
-        {
-            builder.OpenElement(2, "div");
-            builder.AddAttribute(3, "class", "hero-banner h-full w-full");
-            AddImage(builder);
-            builder.CloseElement();
-        }
-
-        foreach (var item in items)
-        {
-            builder.OpenElement(4, "div");
-            builder.AddAttribute(5, "class", "hero-banner h-full w-full");
-            if (ChildContent is not null)
-                builder.AddContent(6, ChildContent(item));
-            else
-                AddImage(builder);
-            builder.CloseElement();
-        }
-
-        builder.CloseElement();
+        var items = Items?.ToList() ?? [];
+        b.Open(0, "div", ("class", "hero-banners " + Class));
+        if (items.Count == 0) Banner(b, null);
+        foreach (var item in items) Banner(b, ChildContent?.Invoke(item));
+        b.CloseElement();
     }
 
-    private void AddImage(RenderTreeBuilder builder)
+    private void Banner(RenderTreeBuilder b, RenderFragment? content)
     {
-        builder.OpenComponent<ImageField>(10);
-        builder.AddAttribute(11, "Model", Image);
-        builder.AddAttribute(12, "Width", Width);
-        builder.AddAttribute(13, "Height", Height);
-        builder.AddAttribute(14, "Class", "h-full w-full");
-        builder.CloseComponent();
+        b.Open(4, "div", ("class", "hero-banner h-full w-full"));
+        if (content is not null)
+            b.AddContent(6, content);
+        else
+        {
+            b.OpenComponent<ImageField>(10);
+            b.AddAttribute(11, "Model", Image);
+            b.AddAttribute(12, "Width", Width);
+            b.AddAttribute(13, "Height", Height);
+            b.AddAttribute(14, "Class", "h-full w-full");
+            b.CloseComponent();
+        }
+        b.CloseElement();
     }
 }

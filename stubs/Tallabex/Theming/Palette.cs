@@ -1,7 +1,6 @@
 // Stand-in for the Tallabex framework: a theme's colour palette.
 namespace Tallabex.AspNetCore.WebAssembly.Theming;
 
-/// <summary>The 71 colours of a theme. ThemeProvider writes each as the CSS variable "--palette-" + kebab-case(name).</summary>
 public class Palette
 {
     public Color Background { get; set; }

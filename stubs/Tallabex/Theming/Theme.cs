@@ -8,13 +8,10 @@ public interface ITheme
     string GetName();
 }
 
-/// <summary>Base of the product's themes; plain settable properties, so it binds from configuration and
-/// round-trips through JSON.</summary>
 public class Theme : ITheme
 {
     public string Name { get; set; } = "";
     public Palette Palette { get; set; } = new();
     public Typography Typography { get; set; } = new();
-
     public virtual string GetName() => Name;
 }

@@ -1,37 +1,24 @@
 // Stand-in for the Tallabex framework: the service that holds the registered themes and the current one.
-using System;
-using System.Collections.Generic;
 using System.ComponentModel;
-using System.Linq;
-using System.Threading.Tasks;
 
 namespace Tallabex.AspNetCore.WebAssembly.Theming;
 
 public interface IThemeManager : INotifyPropertyChanged
 {
     ITheme CurrentTheme { get; }
-    /// <summary>Selects the theme of that name; the first registered theme when the name is null or unknown.</summary>
     Task InitializeAsync(string? themeName);
     IEnumerable<ITheme> GetThemes();
-    /// <summary>Makes the named theme current and raises PropertyChanged for CurrentTheme (also when it already
-    /// was current, so edits made to it are shown).</summary>
+    // Raises PropertyChanged also when the theme already was current, so edits made to it are shown.
     void ChangeTheme(string name);
 }
 
-public class DefaultThemeManager : IThemeManager
+public class DefaultThemeManager(IEnumerable<ITheme> themes) : IThemeManager
 {
-    private readonly List<ITheme> _themes;
+    private readonly List<ITheme> _themes = themes.ToList();
     private ITheme? _current;
 
-    public DefaultThemeManager(IEnumerable<ITheme> themes)
-    {
-        _themes = themes.ToList();
-    }
-
     public event PropertyChangedEventHandler? PropertyChanged;
-
     public ITheme CurrentTheme => _current ??= First();
-
     public IEnumerable<ITheme> GetThemes() => _themes;
 
     public Task InitializeAsync(string? themeName)
@@ -40,19 +27,16 @@ public class DefaultThemeManager : IThemeManager
         return Task.CompletedTask;
     }
 
-    public void ChangeTheme(string name)
-        => SetCurrent(Find(name) ?? throw new ArgumentException($"No theme is named '{name}'.", nameof(name)));
+    public void ChangeTheme(string name) => SetCurrent(Find(name) ?? throw new ArgumentException($"No theme is named '{name}'.", nameof(name)));
 
-    private ITheme? Find(string name)
-        => _themes.FirstOrDefault(t => t.GetName() == name)
-           ?? _themes.FirstOrDefault(t => string.Equals(t.GetName(), name, StringComparison.OrdinalIgnoreCase));
+    private ITheme? Find(string name) => _themes.FirstOrDefault(t => t.GetName() == name)
+        ?? _themes.FirstOrDefault(t => string.Equals(t.GetName(), name, StringComparison.OrdinalIgnoreCase));
 
-    private ITheme First()
-        => _themes.FirstOrDefault() ?? throw new InvalidOperationException("No theme is registered.");
+    private ITheme First() => _themes.FirstOrDefault() ?? throw new InvalidOperationException("No theme is registered.");
 
     private void SetCurrent(ITheme theme)
     {
         _current = theme;
-        PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(CurrentTheme)));
+        PropertyChanged?.Invoke(this, new(nameof(CurrentTheme)));
     }
 }

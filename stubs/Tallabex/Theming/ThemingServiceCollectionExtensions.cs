@@ -6,7 +6,6 @@ namespace Tallabex.AspNetCore.WebAssembly.Theming;
 
 public static class ThemingServiceCollectionExtensions
 {
-    /// <summary>Registers the theme manager over the registered ITheme services (the product registers those).</summary>
     public static IServiceCollection AddTallabexTheming(this IServiceCollection services)
     {
         services.TryAddSingleton<IThemeManager, DefaultThemeManager>();

@@ -20,7 +20,7 @@ public class Typography
     public BaseTypography Subtitle2 { get; set; } = new();
 }
 
-/// <summary>CSS values of one text style, as written in CSS (e.g. FontSize "1rem", FontWeight "400").</summary>
+// CSS values as written in CSS (e.g. FontSize "1rem", FontWeight "400").
 public class BaseTypography
 {
     public string? FontFamily { get; set; }

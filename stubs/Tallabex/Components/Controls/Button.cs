@@ -1,5 +1,4 @@
 // Stand-in for the Tallabex framework: a <button> that is disabled while busy or not enabled.
-using System.Collections.Generic;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
@@ -13,20 +12,18 @@ public class Button : ComponentBase
     [Parameter] public bool IsEnabled { get; set; } = true;
     [Parameter] public EventCallback<MouseEventArgs> OnClick { get; set; }
     [Parameter] public RenderFragment? ChildContent { get; set; }
-    /// <summary>Other attributes (title, aria-*, ...) go on the button as they are.</summary>
     [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object>? Attributes { get; set; }
 
-    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    protected override void BuildRenderTree(RenderTreeBuilder b)
     {
-        builder.OpenElement(0, "button");
-        builder.AddAttribute(1, "type", "button");
-        builder.AddMultipleAttributes(2, Attributes);
-        builder.AddAttribute(3, "class", Class);
-        builder.AddAttribute(4, "disabled", IsBusy || !IsEnabled);
-        if (IsBusy)
-            builder.AddAttribute(5, "aria-busy", "true");
-        builder.AddAttribute(6, "onclick", OnClick);
-        builder.AddContent(7, ChildContent);
-        builder.CloseElement();
+        b.OpenElement(0, "button");
+        b.AddAttribute(1, "type", "button");
+        b.AddMultipleAttributes(2, Attributes);
+        b.AddAttribute(3, "class", Class);
+        b.AddAttribute(4, "disabled", IsBusy || !IsEnabled);
+        if (IsBusy) b.AddAttribute(5, "aria-busy", "true");
+        b.AddAttribute(6, "onclick", OnClick);
+        b.AddContent(7, ChildContent);
+        b.CloseElement();
     }
 }

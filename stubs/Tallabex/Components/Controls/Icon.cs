@@ -7,46 +7,40 @@ namespace Tallabex.AspNetCore.WebAssembly.Theming.Components;
 public class Icon : ComponentBase
 {
     [Parameter] public string? Class { get; set; }
-    /// <summary>The SVG path data.</summary>
     [Parameter] public string? Path { get; set; }
     [Parameter] public string ViewBox { get; set; } = "0 0 16 16";
 
-    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    protected override void BuildRenderTree(RenderTreeBuilder b)
     {
-        builder.OpenElement(0, "svg");
-        builder.AddAttribute(1, "class", Class);
-        builder.AddAttribute(2, "viewBox", ViewBox);
-        builder.AddAttribute(3, "fill", "currentColor");
-        builder.AddAttribute(4, "aria-hidden", "true");
-        builder.OpenElement(5, "path");
-        builder.AddAttribute(6, "d", Path);
-        builder.CloseElement();
-        builder.CloseElement();
+        b.OpenElement(0, "svg");
+        b.AddAttribute(1, "class", Class);
+        b.AddAttribute(2, "viewBox", ViewBox);
+        b.AddAttribute(3, "fill", "currentColor");
+        b.OpenElement(4, "path");
+        b.AddAttribute(5, "d", Path);
+        b.CloseElement();
+        b.CloseElement();
     }
 }
 
 public class SvgIcon : ComponentBase
 {
     [Parameter] public string? Class { get; set; }
-    /// <summary>A sprite reference ("#id" or "file.svg#id") when IsSprite, else the SVG's inner markup.</summary>
+    // A sprite reference ("#id" or "file.svg#id") when IsSprite, else the SVG's inner markup.
     [Parameter] public string? Elements { get; set; }
     [Parameter] public bool IsSprite { get; set; }
 
-    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    protected override void BuildRenderTree(RenderTreeBuilder b)
     {
-        builder.OpenElement(0, "svg");
-        builder.AddAttribute(1, "class", Class);
-        builder.AddAttribute(2, "aria-hidden", "true");
+        b.OpenElement(0, "svg");
+        b.AddAttribute(1, "class", Class);
         if (IsSprite)
         {
-            builder.OpenElement(3, "use");
-            builder.AddAttribute(4, "href", Elements);
-            builder.CloseElement();
+            b.OpenElement(2, "use");
+            b.AddAttribute(3, "href", Elements);
+            b.CloseElement();
         }
-        else
-        {
-            builder.AddMarkupContent(5, Elements);
-        }
-        builder.CloseElement();
+        else b.AddMarkupContent(4, Elements);
+        b.CloseElement();
     }
 }

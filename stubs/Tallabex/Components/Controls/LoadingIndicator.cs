@@ -10,59 +10,49 @@ public class LoadingIndicator : ComponentBase
     [Parameter] public string? SpinnerColor { get; set; }
     [Parameter] public string? SpinnerClass { get; set; }
     [Parameter] public bool FadeIn { get; set; }
-    /// <summary>Shows the spinner over the content.</summary>
     [Parameter] public bool Visible { get; set; }
     [Parameter] public bool IsDark { get; set; }
-    /// <summary>The content is not ready yet: only the spinner is shown.</summary>
     [Parameter] public bool Initializing { get; set; }
     [Parameter] public LoadingIndicatorPlacement IndicatorVerticalPlacement { get; set; }
     [Parameter] public RenderFragment? ChildContent { get; set; }
 
-    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    protected override void BuildRenderTree(RenderTreeBuilder b)
     {
-        builder.OpenElement(0, "div");
-        builder.AddAttribute(1, "class", $"loading-indicator {Class}".TrimEnd());
-        builder.AddAttribute(2, "style", "position:relative");
-        builder.AddAttribute(3, "aria-busy", (Initializing || Visible) ? "true" : "false");
-
+        b.OpenElement(0, "div");
+        b.AddAttribute(1, "class", Class);
+        b.AddAttribute(2, "style", "position:relative");
+        b.AddAttribute(3, "aria-busy", Initializing || Visible ? "true" : "false");
         if (Initializing)
-        {
-            Spinner(builder, 4);
-        }
+            Spinner(b, 4);
         else
         {
-            builder.OpenElement(5, "div");
-            builder.AddAttribute(6, "class", FadeIn ? "loading-content fade-in" : "loading-content");
-            if (Visible)
-                builder.AddAttribute(7, "style", "opacity:.5;transition:opacity .2s");
-            builder.AddContent(8, ChildContent);
-            builder.CloseElement();
-
+            b.OpenElement(5, "div");
+            b.AddAttribute(6, "class", FadeIn ? "fade-in" : null);
+            if (Visible) b.AddAttribute(7, "style", "opacity:.5");
+            b.AddContent(8, ChildContent);
+            b.CloseElement();
             if (Visible)
             {
                 var align = IndicatorVerticalPlacement == LoadingIndicatorPlacement.Top ? "flex-start;padding-top:2rem" : "center";
-                var backdrop = IsDark ? "rgba(0,0,0,.3)" : "rgba(255,255,255,.3)";
-                builder.OpenElement(9, "div");
-                builder.AddAttribute(10, "class", IsDark ? "loading-overlay loading-overlay-dark" : "loading-overlay");
-                builder.AddAttribute(11, "style", $"position:absolute;inset:0;display:flex;justify-content:center;align-items:{align};background:{backdrop};z-index:10");
-                Spinner(builder, 12);
-                builder.CloseElement();
+                b.OpenElement(9, "div");
+                b.AddAttribute(10, "style", $"position:absolute;inset:0;display:flex;justify-content:center;align-items:{align};background:rgba({(IsDark ? "0,0,0" : "255,255,255")},.3);z-index:10");
+                Spinner(b, 11);
+                b.CloseElement();
             }
         }
-
-        builder.CloseElement();
+        b.CloseElement();
     }
 
-    private void Spinner(RenderTreeBuilder builder, int sequence)
+    private void Spinner(RenderTreeBuilder b, int seq)
     {
-        builder.OpenRegion(sequence);
-        builder.OpenElement(0, "div");
-        builder.AddAttribute(1, "class", SpinnerClass);
-        builder.OpenComponent<CircleFade>(2);
-        builder.AddAttribute(3, "Color", SpinnerColor);
-        builder.AddAttribute(4, "Center", true);
-        builder.CloseComponent();
-        builder.CloseElement();
-        builder.CloseRegion();
+        b.OpenRegion(seq);
+        b.OpenElement(0, "div");
+        b.AddAttribute(1, "class", SpinnerClass);
+        b.OpenComponent<CircleFade>(2);
+        b.AddAttribute(3, "Color", SpinnerColor);
+        b.AddAttribute(4, "Center", true);
+        b.CloseComponent();
+        b.CloseElement();
+        b.CloseRegion();
     }
 }

@@ -8,10 +8,10 @@ public class Style : ComponentBase
 {
     [Parameter] public RenderFragment? ChildContent { get; set; }
 
-    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    protected override void BuildRenderTree(RenderTreeBuilder b)
     {
-        builder.OpenElement(0, "style");
-        builder.AddContent(1, ChildContent);
-        builder.CloseElement();
+        b.OpenElement(0, "style");
+        b.AddContent(1, ChildContent);
+        b.CloseElement();
     }
 }

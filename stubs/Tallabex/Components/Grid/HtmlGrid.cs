@@ -1,9 +1,4 @@
 // Stand-in for the Tallabex framework: a <table> grid whose columns register themselves and whose rows come page by page from an items provider.
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using System.Threading;
-using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
@@ -14,16 +9,14 @@ public class HtmlGrid<TGridItem> : ComponentBase, IDisposable
 {
     [Parameter] public GridItemsProvider<TGridItem>? ItemsProvider { get; set; }
     [Parameter] public PaginationState? Pagination { get; set; }
-    /// <summary>Keys the rows, so a row keeps its DOM across sorting and paging.</summary>
     [Parameter] public Func<TGridItem, object>? ItemKey { get; set; }
     [Parameter] public string? Class { get; set; }
-    /// <summary>The column definitions.</summary>
     [Parameter] public RenderFragment? ChildContent { get; set; }
 
     private readonly List<ColumnBase<TGridItem>> _columns = new();
-    private ICollection<TGridItem> _items = Array.Empty<TGridItem>();
+    private ICollection<TGridItem> _items = [];
     private GridItemsProvider<TGridItem>? _lastProvider;
-    private PaginationState? _subscribedPagination;
+    private PaginationState? _pagination;
     private CancellationTokenSource? _loading;
     private ColumnBase<TGridItem>? _sortColumn;
     private bool _sortAscending = true;
@@ -38,142 +31,107 @@ public class HtmlGrid<TGridItem> : ComponentBase, IDisposable
 
     internal void RemoveColumn(ColumnBase<TGridItem> column)
     {
-        if (_columns.Remove(column))
-        {
-            if (_sortColumn == column)
-                _sortColumn = null;
-            StateHasChanged();
-        }
+        _columns.Remove(column);
+        if (_sortColumn == column) _sortColumn = null;
+        StateHasChanged();
     }
 
     protected override Task OnParametersSetAsync()
     {
-        if (!ReferenceEquals(Pagination, _subscribedPagination))
+        if (Pagination != _pagination)
         {
-            if (_subscribedPagination is not null)
-                _subscribedPagination.CurrentPageIndexChanged -= OnPageChanged;
-            _subscribedPagination = Pagination;
-            if (Pagination is not null)
-                Pagination.CurrentPageIndexChanged += OnPageChanged;
+            Unsubscribe();
+            _pagination = Pagination;
+            if (_pagination is not null) _pagination.CurrentPageIndexChanged += OnPageChanged;
         }
-
-        if (!ReferenceEquals(ItemsProvider, _lastProvider))
-        {
-            _lastProvider = ItemsProvider;
-            return RefreshDataAsync();
-        }
-        return Task.CompletedTask;
+        if (ItemsProvider == _lastProvider) return Task.CompletedTask;
+        _lastProvider = ItemsProvider;
+        return RefreshDataAsync();
     }
 
     private Task OnPageChanged() => InvokeAsync(RefreshDataAsync);
 
-    /// <summary>Loads the current page with the current sort and re-renders.</summary>
     public async Task RefreshDataAsync()
     {
-        if (ItemsProvider is null)
-            return;
-
+        if (ItemsProvider is null) return;
         _loading?.Cancel();
-        var loading = _loading = new CancellationTokenSource();
-        var itemsPerPage = Pagination?.ItemsPerPage;
-        var startIndex = (Pagination?.CurrentPageIndex ?? 0) * (itemsPerPage ?? 0);
-        var request = new GridItemsProviderRequest<TGridItem>(startIndex, itemsPerPage, _sortColumn, _sortAscending, loading.Token);
-
-        var result = await ItemsProvider(request);
-        if (loading.IsCancellationRequested)
-            return; // a newer load has started
-
+        var loading = _loading = new();
+        var perPage = Pagination?.ItemsPerPage;
+        var result = await ItemsProvider(new((Pagination?.CurrentPageIndex ?? 0) * (perPage ?? 0), perPage, _sortColumn, _sortAscending, loading.Token));
+        if (loading.IsCancellationRequested) return;
         _items = result.Items;
         StateHasChanged();
-        if (Pagination is not null)
-            await Pagination.SetTotalItemCountAsync(result.TotalItemCount);
+        if (Pagination is not null) await Pagination.SetTotalItemCountAsync(result.TotalItemCount);
     }
 
     private async Task SortByAsync(ColumnBase<TGridItem> column)
     {
         _sortAscending = _sortColumn != column || !_sortAscending;
         _sortColumn = column;
-        // A new sort starts at the first page; changing the page reloads the grid.
-        if (Pagination is { CurrentPageIndex: > 0 })
-            await Pagination.SetCurrentPageIndexAsync(0);
-        else
-            await RefreshDataAsync();
+        if (Pagination is { CurrentPageIndex: > 0 }) await Pagination.SetCurrentPageIndexAsync(0);
+        else await RefreshDataAsync();
     }
 
-    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    protected override void BuildRenderTree(RenderTreeBuilder b)
     {
-        // The columns are rendered first (they draw nothing) so that they register with this grid.
-        builder.OpenComponent<CascadingValue<HtmlGrid<TGridItem>>>(0);
-        builder.AddAttribute(1, "Value", this);
-        builder.AddAttribute(2, "IsFixed", true);
-        builder.AddAttribute(3, "ChildContent", ChildContent);
-        builder.CloseComponent();
-
-        builder.OpenElement(4, "table");
-        builder.AddAttribute(5, "class", $"html-grid {Class}".TrimEnd());
-
-        builder.OpenElement(6, "thead");
-        builder.OpenElement(7, "tr");
+        // The columns render nothing but register with this grid.
+        b.OpenComponent<CascadingValue<HtmlGrid<TGridItem>>>(0);
+        b.AddAttribute(1, "Value", this);
+        b.AddAttribute(2, "IsFixed", true);
+        b.AddAttribute(3, "ChildContent", ChildContent);
+        b.CloseComponent();
+        b.OpenElement(4, "table");
+        b.AddAttribute(5, "class", Class);
+        b.OpenElement(6, "thead");
+        b.OpenElement(7, "tr");
         foreach (var column in _columns)
         {
-            builder.OpenElement(8, "th");
-            builder.SetKey(column);
-            builder.AddAttribute(9, "class", column.Class);
+            b.OpenElement(8, "th");
+            b.SetKey(column);
+            b.AddAttribute(9, "class", column.Class);
             if (column.IsSortable)
             {
-                var sorted = column == _sortColumn;
-                builder.AddAttribute(10, "aria-sort", !sorted ? "none" : _sortAscending ? "ascending" : "descending");
-                builder.OpenElement(11, "button");
-                builder.AddAttribute(12, "type", "button");
-                builder.AddAttribute(13, "class", "col-sort-button");
-                builder.AddAttribute(14, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => SortByAsync(column)));
-                builder.AddContent(15, column.Title);
-                if (sorted)
-                {
-                    builder.OpenElement(16, "span");
-                    builder.AddAttribute(17, "class", "sort-indicator");
-                    builder.AddAttribute(18, "aria-hidden", "true");
-                    builder.AddContent(19, _sortAscending ? " ▲" : " ▼");
-                    builder.CloseElement();
-                }
-                builder.CloseElement();
+                b.OpenElement(10, "button");
+                b.AddAttribute(11, "type", "button");
+                b.AddAttribute(12, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => SortByAsync(column)));
+                b.AddContent(13, column.Title);
+                if (column == _sortColumn) b.AddContent(14, _sortAscending ? " ▲" : " ▼");
+                b.CloseElement();
             }
-            else
-            {
-                builder.AddContent(20, column.Title);
-            }
-            builder.CloseElement();
+            else b.AddContent(15, column.Title);
+            b.CloseElement();
         }
-        builder.CloseElement();
-        builder.CloseElement();
-
-        builder.OpenElement(21, "tbody");
+        b.CloseElement();
+        b.CloseElement();
+        b.OpenElement(16, "tbody");
         foreach (var item in _items)
         {
-            builder.OpenElement(22, "tr");
-            if (ItemKey is not null)
-                builder.SetKey(ItemKey(item));
+            b.OpenElement(17, "tr");
+            if (ItemKey is not null) b.SetKey(ItemKey(item));
             foreach (var column in _columns)
             {
-                builder.OpenElement(23, "td");
-                builder.SetKey(column);
-                builder.AddAttribute(24, "class", column.Class);
-                builder.OpenRegion(25);
-                column.CellContent(builder, item);
-                builder.CloseRegion();
-                builder.CloseElement();
+                b.OpenElement(18, "td");
+                b.SetKey(column);
+                b.AddAttribute(19, "class", column.Class);
+                b.OpenRegion(20);
+                column.CellContent(b, item);
+                b.CloseRegion();
+                b.CloseElement();
             }
-            builder.CloseElement();
+            b.CloseElement();
         }
-        builder.CloseElement();
+        b.CloseElement();
+        b.CloseElement();
+    }
 
-        builder.CloseElement();
+    private void Unsubscribe()
+    {
+        if (_pagination is not null) _pagination.CurrentPageIndexChanged -= OnPageChanged;
     }
 
     public void Dispose()
     {
         _loading?.Cancel();
-        if (_subscribedPagination is not null)
-            _subscribedPagination.CurrentPageIndexChanged -= OnPageChanged;
+        Unsubscribe();
     }
 }

@@ -3,12 +3,10 @@ namespace Tallabex.AspNetCore.WebAssembly.Theming.Icons;
 
 public static class FontBootstrap
 {
-    /// <summary>An arrow pointing down onto a tray (viewBox 0 0 16 16).</summary>
     public const string Download = "M7 1h2v7.59l2.3-2.3 1.4 1.42L8 12.41 3.3 7.71l1.4-1.42L7 8.59V1zM2 13h12v2H2v-2z";
 }
 
 public static class FontCustom
 {
-    /// <summary>A quarter ring, spun by the caller's CSS (viewBox 0 0 24 24).</summary>
     public const string Spinner = "M12 2a10 10 0 0 1 10 10h-3a7 7 0 0 0-7-7V2z";
 }

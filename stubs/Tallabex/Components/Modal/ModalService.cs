@@ -1,27 +1,17 @@
 // Stand-in for the Tallabex framework: the modal service that opens dialogs and message boxes.
-using System;
-using System.Collections.Generic;
 using System.Net;
-using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
+using OneOf;
 
 namespace Tallabex.AspNetCore.WebAssembly.Theming.Components;
 
 public interface IModalService
 {
-    /// <summary>The open dialogs, oldest first (DialogProvider renders them).</summary>
     IReadOnlyList<ModalReference> Dialogs { get; }
-
-    /// <summary>Raised when a dialog opens or closes.</summary>
     event Action? Changed;
-
-    /// <summary>Shows TComponent in a dialog; it closes the dialog through its cascading IModalReference.</summary>
     Task<IModalReference> ShowAsync<TComponent>(string title) where TComponent : IComponent;
-
-    /// <summary>Answers true for yes, false for no, null for cancel or close.</summary>
+    // Both answer true for yes, false for no, null for cancel or close. A null text shows no button.
     Task<bool?> ShowMessageBox(MessageBoxOptions options, DialogOptions? dialogOptions = null);
-
-    /// <summary>Answers true for yes, false for no, null for cancel or close. A null text shows no button.</summary>
     Task<bool?> ShowMessageBox(string title, string message, string yesText, string? noText, string? cancelText, DialogOptions? dialogOptions = null);
 }
 
@@ -45,52 +35,32 @@ public class MessageBoxOptions
 
 public class DialogOptions
 {
-    /// <summary>Pixels, or a size name: xs, sm, md, lg, xl.</summary>
-    public OneOf.OneOf<int?, string>? MaxWidth { get; set; }
+    public OneOf<int?, string>? MaxWidth { get; set; }
     public bool? CloseButton { get; set; }
-    /// <summary>CSS classes of the opening animation.</summary>
     public string? TransitionEnter { get; set; }
 }
 
-/// <summary>One open dialog: a component or a message box.</summary>
-public sealed class ModalReference : IModalReference
+public sealed class ModalReference(string? title, Type? componentType, MessageBoxOptions? messageBox, DialogOptions? options, Action<ModalReference> closed) : IModalReference
 {
     private readonly TaskCompletionSource<ModalResult> _result = new(TaskCreationOptions.RunContinuationsAsynchronously);
-    private readonly Action<ModalReference> _closed;
-
-    internal ModalReference(string? title, Type? componentType, MessageBoxOptions? messageBox, DialogOptions? options, Action<ModalReference> closed)
-    {
-        Title = title;
-        ComponentType = componentType;
-        MessageBox = messageBox;
-        Options = options;
-        _closed = closed;
-    }
-
-    public Guid Id { get; } = Guid.NewGuid();
-    public string? Title { get; }
-    public Type? ComponentType { get; }
-    public MessageBoxOptions? MessageBox { get; }
-    public DialogOptions? Options { get; }
+    public string? Title => title;
+    public Type? ComponentType => componentType;
+    public MessageBoxOptions? MessageBox => messageBox;
+    public DialogOptions? Options => options;
     public Task<ModalResult> Result => _result.Task;
-
-    public void Close(object? data) => Complete(new ModalResult(false, data));
-
-    public void Cancel() => Complete(new ModalResult(true, null));
+    public void Close(object? data) => Complete(new(false, data));
+    public void Cancel() => Complete(new(true, null));
 
     private void Complete(ModalResult result)
     {
-        if (_result.TrySetResult(result))
-            _closed(this);
+        if (_result.TrySetResult(result)) closed(this);
     }
 }
 
 public class ModalService : IModalService
 {
     private readonly List<ModalReference> _dialogs = new();
-
     public IReadOnlyList<ModalReference> Dialogs => _dialogs;
-
     public event Action? Changed;
 
     public Task<IModalReference> ShowAsync<TComponent>(string title) where TComponent : IComponent
@@ -103,26 +73,13 @@ public class ModalService : IModalService
     }
 
     public Task<bool?> ShowMessageBox(string title, string message, string yesText, string? noText, string? cancelText, DialogOptions? dialogOptions = null)
-        => ShowMessageBox(new MessageBoxOptions
-        {
-            Title = title,
-            Message = new MarkupString(WebUtility.HtmlEncode(message)),
-            YesText = yesText,
-            NoText = noText,
-            CancelText = cancelText
-        }, dialogOptions);
+        => ShowMessageBox(new() { Title = title, Message = new(WebUtility.HtmlEncode(message)), YesText = yesText, NoText = noText, CancelText = cancelText }, dialogOptions);
 
-    private ModalReference Open(string? title, Type? componentType, MessageBoxOptions? messageBox, DialogOptions? options)
+    private ModalReference Open(string? title, Type? type, MessageBoxOptions? box, DialogOptions? options)
     {
-        var reference = new ModalReference(title, componentType, messageBox, options, Remove);
-        _dialogs.Add(reference);
+        var dialog = new ModalReference(title, type, box, options, d => { _dialogs.Remove(d); Changed?.Invoke(); });
+        _dialogs.Add(dialog);
         Changed?.Invoke();
-        return reference;
-    }
-
-    private void Remove(ModalReference reference)
-    {
-        _dialogs.Remove(reference);
-        Changed?.Invoke();
+        return dialog;
     }
 }

@@ -1,5 +1,4 @@
-// Stand-in for the Tallabex framework: the analytics page-view tracker (logs each page view at Debug).
-using System;
+// Stand-in for the Tallabex framework: the page-view tracker (logs at Debug).
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Routing;
 using Microsoft.Extensions.Logging;
@@ -9,18 +8,15 @@ namespace Tallabex.Analytics.Components;
 public class NavigationAnalyticsTracker : ComponentBase, IDisposable
 {
     [Inject] private NavigationManager Navigation { get; set; } = default!;
-
     [Inject] private ILogger<NavigationAnalyticsTracker> Logger { get; set; } = default!;
 
     protected override void OnInitialized()
     {
-        TrackPageView(Navigation.Uri);
+        Track(Navigation.Uri);
         Navigation.LocationChanged += OnLocationChanged;
     }
 
-    private void OnLocationChanged(object? sender, LocationChangedEventArgs e) => TrackPageView(e.Location);
-
-    private void TrackPageView(string url) => Logger.LogDebug("Page view: {Url}", url);
-
+    private void OnLocationChanged(object? sender, LocationChangedEventArgs e) => Track(e.Location);
+    private void Track(string url) => Logger.LogDebug("Page view: {Url}", url);
     public void Dispose() => Navigation.LocationChanged -= OnLocationChanged;
 }

@@ -1,5 +1,4 @@
-// Stand-in for the Tallabex framework: the module that registers the client framework's services.
-using System.Threading.Tasks;
+// Stand-in for the Tallabex framework: the module registering the client framework's services.
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.WebAssembly.Services;
@@ -29,41 +28,30 @@ public class AspNetCoreComponentsWebAssemblyModule : Module
 {
     public override void ConfigureServices(ServiceConfigurationContext context)
     {
-        IServiceCollection services = context.Services;
-        services.AddOptions();
-        services.AddLogging();
-        services.AddMemoryCache();
-        services.AddAuthorizationCore();
-        // The app's own authentication and the default authorization service win over whatever a
-        // host registered ahead (a test host pre-registers throwing placeholders for both); a test
-        // that wants fakes registers them after the module has run.
-        services.Replace(ServiceDescriptor.Transient<IAuthorizationService, DefaultAuthorizationService>());
-
-        services.TryAddSingleton<LazyAssemblyLoader>();
-        services.TryAddSingleton<IMessageBroker, MessageBroker>();
-        services.TryAddSingleton<IClientScopeServiceProviderAccessor, ComponentsClientScopeServiceProviderAccessor>();
-
-        services.TryAddScoped<TokenAuthenticationStateProvider>();
-        services.Replace(ServiceDescriptor.Scoped<AuthenticationStateProvider>(sp => sp.GetRequiredService<TokenAuthenticationStateProvider>()));
-        services.TryAddScoped<ICurrentUser, CurrentUser>();
-
-        services.TryAddScoped<IFlurlRequestFactory, FlurlRequestFactory>();
-        services.TryAddScoped<ISettingProvider, SettingProvider>();
-        services.TryAddSingleton<ICurrentTenant, CurrentTenant>();
-        services.TryAddSingleton<IVersionProvider, VersionProvider>();
-        services.TryAddScoped<IStateService, StateService>();
-        services.TryAddSingleton<IUrlHelper, UrlHelper>();
-        services.TryAddScoped<INavigationState, NavigationState>();
-
-        services.TryAddScoped<IJSRunner, JSRunner>();
-        services.TryAddScoped<IScrollManager, ScrollManager>();
-        services.TryAddScoped<IUiNotificationService, UiNotificationService>();
-        services.TryAddScoped<IAlertManager, AlertManager>();
-
-        services.AddTallabexComponents();
-        services.AddTallabexTheming();
+        var s = context.Services;
+        s.AddOptions().AddLogging().AddMemoryCache().AddAuthorizationCore();
+        // Replace, not TryAdd: a test host pre-registers throwing placeholders for these.
+        s.Replace(ServiceDescriptor.Transient<IAuthorizationService, DefaultAuthorizationService>());
+        s.TryAddSingleton<LazyAssemblyLoader>();
+        s.TryAddSingleton<IMessageBroker, MessageBroker>();
+        s.TryAddSingleton<IClientScopeServiceProviderAccessor, ComponentsClientScopeServiceProviderAccessor>();
+        s.TryAddScoped<TokenAuthenticationStateProvider>();
+        s.Replace(ServiceDescriptor.Scoped<AuthenticationStateProvider>(sp => sp.GetRequiredService<TokenAuthenticationStateProvider>()));
+        s.TryAddScoped<ICurrentUser, CurrentUser>();
+        s.TryAddScoped<IFlurlRequestFactory, FlurlRequestFactory>();
+        s.TryAddScoped<ISettingProvider, SettingProvider>();
+        s.TryAddSingleton<ICurrentTenant, CurrentTenant>();
+        s.TryAddSingleton<IVersionProvider, VersionProvider>();
+        s.TryAddScoped<IStateService, StateService>();
+        s.TryAddSingleton<IUrlHelper, UrlHelper>();
+        s.TryAddScoped<INavigationState, NavigationState>();
+        s.TryAddScoped<IJSRunner, JSRunner>();
+        s.TryAddScoped<IScrollManager, ScrollManager>();
+        s.TryAddScoped<IUiNotificationService, UiNotificationService>();
+        s.TryAddScoped<IAlertManager, AlertManager>();
+        s.AddTallabexComponents();
+        s.AddTallabexTheming();
     }
 
-    /// <summary>Starts watching the deployed version.</summary>
     public override Task StartAsync() => ServiceProvider.GetRequiredService<IVersionProvider>().StartAsync();
 }

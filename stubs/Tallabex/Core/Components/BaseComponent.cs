@@ -1,7 +1,5 @@
 // Stand-in for the Tallabex framework: the base class of the app's components.
-using System;
 using System.Reactive.Disposables;
-using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
@@ -13,13 +11,9 @@ namespace Tallabex.AspNetCore.Components;
 public class BaseComponent : ComponentBase, IDisposable
 {
     [Inject] public IFlurlRequestFactory Http { get; set; } = default!;
-
     [Inject] protected IServiceProvider Services { get; set; } = default!;
-
-    /// <summary>Disposed together with the component.</summary>
     public CompositeDisposable Disposables { get; } = new();
 
-    /// <summary>Logs the error and shows its message as a page alert.</summary>
     public virtual Task HandleErrorAsync(Exception exception)
     {
         Services.GetService<ILoggerFactory>()?.CreateLogger(GetType()).LogError(exception, "{Message}", exception.Message);
@@ -27,9 +21,5 @@ public class BaseComponent : ComponentBase, IDisposable
         return Task.CompletedTask;
     }
 
-    public virtual void Dispose()
-    {
-        Disposables.Dispose();
-        GC.SuppressFinalize(this);
-    }
+    public virtual void Dispose() => Disposables.Dispose();
 }

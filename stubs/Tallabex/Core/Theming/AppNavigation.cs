@@ -1,6 +1,4 @@
-// Stand-in for the Tallabex framework: the app navigation menu (options, contributors, items).
-using System.Collections.Generic;
-
+// Stand-in for the Tallabex framework: the app navigation menu.
 namespace Tallabex.AspNetCore.WebAssembly.Theming.Navigation;
 
 public class AppNavigationOptions
@@ -8,9 +6,6 @@ public class AppNavigationOptions
     public List<IMenuContributor> MenuContributors { get; set; } = new();
 }
 
-public interface IMenuContributor
-{
-    void ConfigureMenu(IList<AppMenuItem> items);
-}
+public interface IMenuContributor { void ConfigureMenu(IList<AppMenuItem> items); }
 
 public record AppMenuItem(string Title, string Url);

@@ -1,16 +1,10 @@
 // Stand-in for the Tallabex framework: CSS animation class names.
-using System;
-
 namespace Tallabex.AspNetCore.WebAssembly.Animation;
 
 public static class AnimateBook
 {
-    public enum ZoomEntrances
-    {
-        ZoomIn
-    }
+    public enum ZoomEntrances { ZoomIn }
 
-    /// <summary>ZoomEntrances.ZoomIn -> "animate__animated animate__zoomIn".</summary>
     public static string Build(Enum animation)
     {
         string name = animation.ToString();

@@ -1,7 +1,4 @@
-// Stand-in for the Tallabex framework: watches the deployed client version (version.json).
-using System;
-using System.Threading;
-using System.Threading.Tasks;
+// Stand-in for the Tallabex framework: the version watcher (version.json) and state service.
 using Flurl;
 using Flurl.Http;
 using Microsoft.AspNetCore.Components;
@@ -12,37 +9,18 @@ namespace Tallabex.AspNetCore.WebAssembly;
 
 public interface IVersionProvider
 {
-    /// <summary>True when the latest version read differs from the first one.</summary>
     bool HasChange { get; }
-
-    /// <summary>The compatibility level of the latest read (e.g. "Critical").</summary>
     string? Compatibility { get; }
-
-    /// <summary>Reads the version once and then keeps reading it once a minute.</summary>
     Task StartAsync();
-
-    /// <summary>Reads version.json now.</summary>
     Task RefreshAsync();
 }
 
-public class VersionProvider : IVersionProvider, IDisposable
+public class VersionProvider(NavigationManager navigation, ILogger<VersionProvider> logger) : IVersionProvider, IDisposable
 {
-    private static readonly TimeSpan Interval = TimeSpan.FromMinutes(1);
-
-    private readonly NavigationManager _navigation;
-    private readonly ILogger<VersionProvider> _logger;
     private Timer? _timer;
-    private string? _firstVersion;
-    private string? _latestVersion;
+    private string? _firstVersion, _latestVersion;
 
-    public VersionProvider(NavigationManager navigation, ILogger<VersionProvider> logger)
-    {
-        _navigation = navigation;
-        _logger = logger;
-    }
-
-    public bool HasChange => _firstVersion is not null && _latestVersion is not null && _firstVersion != _latestVersion;
-
+    public bool HasChange => _latestVersion is not null && _firstVersion != _latestVersion;
     public string? Compatibility { get; private set; }
 
     public async Task StartAsync()
@@ -50,15 +28,15 @@ public class VersionProvider : IVersionProvider, IDisposable
         if (_timer is not null)
             return;
         await RefreshAsync();
-        _timer = new Timer(_ => _ = RefreshAsync(), null, Interval, Interval);
+        _timer = new Timer(_ => _ = RefreshAsync(), null, TimeSpan.FromMinutes(1), TimeSpan.FromMinutes(1));
     }
 
     public async Task RefreshAsync()
     {
         try
         {
-            VersionInfo info = await new FlurlRequest(new Url(_navigation.BaseUri).AppendPathSegment("version.json"))
-                .BeforeCall(BypassBrowserCache)
+            VersionInfo info = await new FlurlRequest(new Url(navigation.BaseUri).AppendPathSegment("version.json"))
+                .BeforeCall(c => c.HttpRequestMessage.SetBrowserRequestCache(BrowserRequestCache.NoStore))
                 .GetJsonAsync<VersionInfo>();
             _latestVersion = info.Version;
             _firstVersion ??= info.Version;
@@ -66,19 +44,19 @@ public class VersionProvider : IVersionProvider, IDisposable
         }
         catch (Exception ex)
         {
-            _logger.LogWarning(ex, "Could not read version.json: {Message}", ex.Message);
+            logger.LogWarning(ex, "Could not read version.json: {Message}", ex.Message);
         }
     }
 
-    private static void BypassBrowserCache(FlurlCall call)
-        => call.HttpRequestMessage.SetBrowserRequestCache(BrowserRequestCache.NoStore);
-
     public void Dispose() => _timer?.Dispose();
 
-    private sealed class VersionInfo
-    {
-        public string? Version { get; set; }
+    private record VersionInfo(string? Version, string? Compatibility);
+}
 
-        public string? Compatibility { get; set; }
-    }
+public interface IStateService { Task<T> GetOrAddValue<T>(string key, Func<Task<T>> factory); }
+
+// This client stores no values ahead, so every call reaches the factory (it is not a session cache).
+public class StateService : IStateService
+{
+    public Task<T> GetOrAddValue<T>(string key, Func<Task<T>> factory) => factory();
 }

@@ -1,5 +1,4 @@
 // Stand-in for the Tallabex framework: CMS content block.
-using System;
 namespace Tallabex.Cms.Blocks;
 
 public class BlockDto

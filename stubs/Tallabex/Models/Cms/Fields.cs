@@ -1,4 +1,4 @@
-// Stand-in for the Tallabex framework: CMS field values (image, string, link).
+// Stand-in for the Tallabex framework: CMS field values.
 using Tallabex.Cms.Models;
 
 namespace Tallabex.Cms.Fields;
@@ -9,10 +9,7 @@ public class ImageFieldDto
     public bool HasValue => Media?.PublicUrl is not null;
 }
 
-public class StringFieldDto
-{
-    public string? Value { get; set; }
-}
+public class StringFieldDto { public string? Value { get; set; } }
 
 public class LinkFieldDto
 {

@@ -1,5 +1,4 @@
-// Stand-in for the Tallabex framework: CMS base models (media, page info, menu).
-using System.Collections.Generic;
+// Stand-in for the Tallabex framework: CMS base models.
 namespace Tallabex.Cms.Models;
 
 public class MediaDto
@@ -14,16 +13,8 @@ public class PageInfoDto
     public string? Slug { get; set; }
 }
 
-public interface IHasImage
-{
-}
+public interface IHasImage { }
 
-public class MenuDto
-{
-    public List<MenuItemDto>? Main { get; set; } = new();
-}
+public class MenuDto { public List<MenuItemDto>? Main { get; set; } = new(); }
 
-public class MenuItemDto
-{
-    public string Slug { get; set; } = "";
-}
+public class MenuItemDto { public string Slug { get; set; } = ""; }

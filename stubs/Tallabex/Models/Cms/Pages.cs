@@ -1,6 +1,4 @@
-// Stand-in for the Tallabex framework: CMS page types (landing page, location list page, ads).
-using System;
-using System.Collections.Generic;
+// Stand-in for the Tallabex framework: CMS page types.
 using Tallabex.Cms.Blocks;
 using Tallabex.Cms.Fields;
 using Tallabex.Cms.Models;
@@ -17,10 +15,7 @@ public class LandingPageDto : PageInfoDto
     public List<BlockDto> Blocks { get; set; } = new();
 }
 
-public class LocationPageDto : PageInfoDto
-{
-    public List<BlockDto> Blocks { get; set; } = new();
-}
+public class LocationPageDto : PageInfoDto { public List<BlockDto> Blocks { get; set; } = new(); }
 
 public class AdDto
 {

@@ -1,6 +1,4 @@
 // Stand-in for the Tallabex framework: CMS location post.
-using System;
-using System.Collections.Generic;
 using Tallabex.Cms.Blocks;
 using Tallabex.Cms.Fields;
 using Tallabex.Cms.Models;

@@ -1,4 +1,4 @@
-// Stand-in for the Tallabex framework: CMS page regions (hero banners, location info).
+// Stand-in for the Tallabex framework: CMS page regions.
 using Tallabex.Cms.Fields;
 
 namespace Tallabex.Cms.Regions;
@@ -18,7 +18,4 @@ public class SimpleHeroRegionDto
     public StringFieldDto? Title { get; set; }
 }
 
-public class LocationRegionDto
-{
-    public StringFieldDto? Info { get; set; }
-}
+public class LocationRegionDto { public StringFieldDto? Info { get; set; } }

@@ -3,15 +3,9 @@ using Tallabex.Cms.Fields;
 
 namespace Tallabex.Cms.Sites;
 
-public class HospitalitySiteDto
-{
-    public SiteContentDto? Content { get; set; }
-}
+public class HospitalitySiteDto { public SiteContentDto? Content { get; set; } }
 
-public class SiteContentDto
-{
-    public SiteContactsDto? Contacts { get; set; }
-}
+public class SiteContentDto { public SiteContactsDto? Contacts { get; set; } }
 
 public class SiteContactsDto
 {

@@ -1,5 +1,4 @@
-// Stand-in for the Tallabex framework: one page of a server-side grid (items plus total count).
-using System.Collections.Generic;
+// Stand-in for the Tallabex framework: one page of a server-side grid.
 namespace Tallabex.Grid;
 
 public class RemoteGrid<T>

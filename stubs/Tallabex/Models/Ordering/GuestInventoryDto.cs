@@ -1,5 +1,4 @@
 // Stand-in for the Tallabex framework: one item of a guest's inventory.
-using System;
 namespace Tallabex.Ordering.GuestInventories.Dtos;
 
 public class GuestInventoryDto

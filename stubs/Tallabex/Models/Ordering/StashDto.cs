@@ -1,5 +1,4 @@
-// Stand-in for the Tallabex framework: a stash (a guest's location such as a suite or a dining table).
-using System;
+// Stand-in for the Tallabex framework: a stash.
 using Tallabex.Ordering.EventsStashes;
 
 namespace Tallabex.Ordering.Stashes.Dtos;

@@ -1,39 +1,42 @@
-// Stand-in for the Tallabex framework: the client's token-based authentication state.
+// Stand-in for the Tallabex framework: token authentication state and helpers.
+using System.Reactive.Linq;
 using System.Security.Claims;
-using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components.Authorization;
 
 namespace Tallabex.AspNetCore.Components.WebAssembly.Security;
 
-/// <summary>Keeps the signed-in guest and their bearer token for the running client.</summary>
 public class TokenAuthenticationStateProvider : AuthenticationStateProvider
 {
-    private static readonly AuthenticationState Anonymous = new(new ClaimsPrincipal(new ClaimsIdentity()));
-
-    private AuthenticationState _state = Anonymous;
+    private AuthenticationState _state = State(null);
 
     public string? Token { get; private set; }
 
     public override Task<AuthenticationState> GetAuthenticationStateAsync() => Task.FromResult(_state);
 
-    public Task SignInAsync(string userName, string name, string token)
-    {
-        var identity = new ClaimsIdentity(new[]
-        {
-            new Claim(ClaimTypes.NameIdentifier, userName),
-            new Claim(ClaimTypes.Name, name)
-        }, authenticationType: "Token");
-        Token = token;
-        _state = new AuthenticationState(new ClaimsPrincipal(identity));
-        NotifyAuthenticationStateChanged(Task.FromResult(_state));
-        return Task.CompletedTask;
-    }
+    public Task SignInAsync(string userName, string name, string token) => Set(token, State(new ClaimsIdentity(
+        [new Claim(ClaimTypes.NameIdentifier, userName), new Claim(ClaimTypes.Name, name)], "Token")));
 
-    public Task SignOutAsync()
+    public Task SignOutAsync() => Set(null, State(null));
+
+    private static AuthenticationState State(ClaimsIdentity? identity) => new(new ClaimsPrincipal(identity ?? new ClaimsIdentity()));
+
+    private Task Set(string? token, AuthenticationState state)
     {
-        Token = null;
-        _state = Anonymous;
-        NotifyAuthenticationStateChanged(Task.FromResult(_state));
+        Token = token;
+        _state = state;
+        NotifyAuthenticationStateChanged(Task.FromResult(state));
         return Task.CompletedTask;
     }
+}
+
+public static class AuthenticationStateProviderExtensions
+{
+    public static IObservable<Task<AuthenticationState>> StateChanged(this AuthenticationStateProvider provider)
+        => Observable.FromEvent<AuthenticationStateChangedHandler, Task<AuthenticationState>>(
+            onNext => task => onNext(task),
+            h => provider.AuthenticationStateChanged += h,
+            h => provider.AuthenticationStateChanged -= h);
+
+    public static async Task<bool> IsAuthenticatedAsync(this AuthenticationStateProvider provider)
+        => (await provider.GetAuthenticationStateAsync()).User.Identity?.IsAuthenticated == true;
 }

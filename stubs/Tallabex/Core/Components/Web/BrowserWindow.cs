@@ -3,20 +3,9 @@ using Microsoft.JSInterop;
 
 namespace Tallabex.AspNetCore.Components.Web.BrowserWindowSize;
 
-public class BrowserWindow
+public class BrowserWindow(IJSRuntime js, double scrollTop)
 {
-    private readonly IJSRuntime _js;
+    public double ScrollTop => scrollTop;
 
-    public BrowserWindow(IJSRuntime js, double scrollTop)
-    {
-        _js = js;
-        ScrollTop = scrollTop;
-    }
-
-    /// <summary>The window's vertical scroll offset when the snapshot was taken.</summary>
-    public double ScrollTop { get; }
-
-    /// <summary>Whether the media query matches now (synchronous, needs the in-process WebAssembly runtime).</summary>
-    public bool MatchMedia(string query)
-        => _js is IJSInProcessRuntime inProcess && inProcess.Invoke<bool>("tallabex.matchMedia", query);
+    public bool MatchMedia(string query) => js is IJSInProcessRuntime r && r.Invoke<bool>("tallabex.matchMedia", query);
 }

@@ -1,30 +1,20 @@
-// Stand-in for the Tallabex framework: window/element scrolling through JS interop.
-using System.Threading.Tasks;
+// Stand-in for the Tallabex framework: scroll manager and command helpers.
 using Microsoft.JSInterop;
+using Reactive.Bindings;
 
 namespace Tallabex.AspNetCore.Components.Web;
 
-public enum ScrollBehavior
+public enum ScrollBehavior { Auto }
+
+public interface IScrollManager { Task ScrollToAsync(string? selector, double left, double top, ScrollBehavior behavior); }
+
+public class ScrollManager(IJSRuntime js) : IScrollManager
 {
-    Auto,
-    Smooth
-}
-
-public interface IScrollManager
-{
-    /// <summary>Scrolls the element matching the selector, or the window when it is null.</summary>
-    Task ScrollToAsync(string? selector, double left, double top, ScrollBehavior behavior);
-}
-
-public class ScrollManager : IScrollManager
-{
-    private readonly IJSRuntime _js;
-
-    public ScrollManager(IJSRuntime js)
-    {
-        _js = js;
-    }
-
     public async Task ScrollToAsync(string? selector, double left, double top, ScrollBehavior behavior)
-        => await _js.InvokeVoidAsync("tallabex.scrollTo", selector, left, top, behavior.ToString().ToLowerInvariant());
+        => await js.InvokeVoidAsync("tallabex.scrollTo", selector, left, top, behavior.ToString().ToLowerInvariant());
+}
+
+public static class ReactiveCommandExtensions
+{
+    public static bool IsDisabled<T>(this AsyncReactiveCommand<T> command) => !command.CanExecute();
 }
