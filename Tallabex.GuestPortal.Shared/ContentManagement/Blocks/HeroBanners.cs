@@ -26,7 +26,7 @@ public class HeroBanners<TItem> : ComponentBase
 
     private void Banner(RenderTreeBuilder b, RenderFragment? content)
     {
-        b.Open(4, "div", ("class", "hero-banner h-full w-full"));
+        b.Open(4, "div", ("class", "hero-banner relative h-full w-full"));
         if (content is not null)
             b.AddContent(6, content);
         else
