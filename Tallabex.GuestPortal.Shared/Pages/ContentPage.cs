@@ -1,41 +1,10 @@
-using Flurl.Http;
-using Microsoft.AspNetCore.Components;
 using Tallabex.Cms.Models;
-using Tallabex.GuestPortal.Shared.Components;
-using Tallabex.GuestPortal.Shared.Services;
 
 namespace Tallabex.GuestPortal.Shared.Pages;
 
-// The CMS page cms/pages/{Slug};
-// a failed load reaches BaseView's page alert and Page stays null.
-public class ContentPage<TPage> : BasePage where TPage : PageInfoDto
+// The CMS page cms/pages/{Slug}.
+public class ContentPage<TPage> : ContentView<TPage> where TPage : PageInfoDto
 {
-    private bool _loaded;
-    private string? _loadedSlug;
     public virtual string? Slug { get; set; }
-    public new TPage? Page => base.Page as TPage;
-    [Inject] public IContentStore ContentStore { get; set; } = default!;
-
-    protected override async Task OnInitAsync()
-    {
-        await base.OnInitAsync();
-        await LoadAsync();
-    }
-
-    // The router keeps the component when only the slug changes.
-    protected override async Task OnParametersSetAsync()
-    {
-        await base.OnParametersSetAsync();
-        if (_loaded && _loadedSlug != Slug)
-            try { await LoadAsync(); }
-            catch (Exception ex) { await AlertErrorAsync(ex); }
-    }
-
-    private async Task LoadAsync()
-    {
-        _loaded = true;
-        _loadedSlug = Slug;
-        SetPage(null);
-        SetPage(await Http.Request($"cms/pages/{Slug}", "Api").GetJsonAsync<TPage>());
-    }
+    protected override string ContentPath => $"cms/pages/{Slug}";
 }
