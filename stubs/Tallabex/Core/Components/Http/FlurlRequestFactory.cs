@@ -9,8 +9,6 @@ using Flurl.Util;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.Configuration;
-using Microsoft.Extensions.DependencyInjection;
-using Tallabex.AspNetCore.Components.Web.DependencyInjection;
 using Tallabex.AspNetCore.Components.WebAssembly.Security;
 
 namespace Tallabex.AspNetCore.Components.Web.Http;
@@ -33,17 +31,14 @@ public class FlurlRequestFactory(IConfiguration configuration, NavigationManager
     }
 }
 
+// Every request comes from FlurlRequestFactory, which wraps it for caching.
 public static class FlurlMemoryCachingExtensions
 {
     public static IFlurlRequest ApplyMemoryCaching(this IFlurlRequest request, MemoryCacheEntryOptions options)
-        => AsCaching(request).With(c => c.CacheOptions = options);
+        => ((MemoryCachingFlurlRequest)request).With(c => c.CacheOptions = options);
 
     public static IFlurlRequest InvalidateMemoryCaching(this IFlurlRequest request, bool refresh)
-        => !refresh && request is not MemoryCachingFlurlRequest ? request : AsCaching(request).With(c => c.Invalidate = refresh);
-
-    private static MemoryCachingFlurlRequest AsCaching(IFlurlRequest request) => request as MemoryCachingFlurlRequest
-        ?? new(request, ComponentsClientScopeServiceProviderAccessor.Current?.GetService<IMemoryCache>()
-            ?? throw new InvalidOperationException("No IMemoryCache is available for caching this request."));
+        => ((MemoryCachingFlurlRequest)request).With(c => c.Invalidate = refresh);
 }
 
 public class MemoryCachingFlurlRequest(IFlurlRequest inner, IMemoryCache cache) : IFlurlRequest

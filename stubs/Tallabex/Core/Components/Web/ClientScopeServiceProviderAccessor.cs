@@ -5,7 +5,5 @@ public interface IClientScopeServiceProviderAccessor { IServiceProvider? Service
 
 public class ComponentsClientScopeServiceProviderAccessor : IClientScopeServiceProviderAccessor
 {
-    public static IServiceProvider? Current { get; private set; }
-
-    public IServiceProvider? ServiceProvider { get; set => Current = field = value; }
+    public IServiceProvider? ServiceProvider { get; set; }
 }
