@@ -154,13 +154,13 @@ public sealed class Home : ContentPage<LandingPageDto>
 
             builder.OpenElement(21, "h1");
             builder.AddAttribute(22, "class", "drop-shadow max-w-[320px] md:max-w-[400px] xl:max-w-[684px] font-heading text-6xl leading-6xl md:text-7xl md:leading-7xl xl:text-9xl xl:leading-9xl");
-            builder.AddContent(23, banner.Title.Value);
+            builder.AddContent(23, banner.Title?.Value);
             builder.CloseElement();
             builder.AddMarkupContent(24, "\r\n                            ");
 
             builder.OpenElement(25, "p");
             builder.AddAttribute(26, "class", "drop-shadow hidden typogaraphy-subtitle1 lg:block lg:w-1/3 text-xl");
-            builder.AddContent(27, banner.SubTitle.Value);
+            builder.AddContent(27, banner.SubTitle?.Value);
             builder.CloseElement();
 
             // The button needs both a link target and a non-blank caption.

@@ -52,6 +52,35 @@ public class EventListTests : GuestPortalTestContext
     }
 
     [Fact]
+    public async Task An_attended_event_without_a_last_order_date_keeps_its_order_link()
+    {
+        Answer("api/events/confirmed", new { events = new[] { new { id = Shared, startTime = DateTime.Now.AddDays(3), confirmAttendance = true, content = new { slug = "match", title = "Match" } } } });
+        Answer("api/events/upcoming", new { events = Array.Empty<object>() });
+
+        var app = await StartAsync(guest: "alice");
+
+        app.WaitForAssertion(() => Assert.Equal("", app.Find("a[href*='order/match']").GetAttribute("title")));
+    }
+
+    [Fact]
+    public async Task Invitations_restricted_to_suites_come_back_when_the_guest_returns_to_a_suite()
+    {
+        Answer("api/settings", new { ShowGuestInvitation = true, RestrictInvitationOnlyForSuites = true });
+        Answer("api/stashes/guest-stashes", new { stashes = new[] { new { stash = new { id = Suite, name = "Suite 12", type = 0 } }, new { stash = new { id = Guid.NewGuid(), name = "Dining 4", type = 1 } } } });
+        Answer("api/events/confirmed", new { events = new[] { Event(Shared, "Match", 5, confirmed: true) } });
+        Answer("api/events/upcoming", new { events = Array.Empty<object>() });
+        var app = await StartAsync(guest: "alice");
+        app.WaitForAssertion(() => Assert.Single(app.FindAll("a[href*='guest-invitations']")));
+
+        foreach (var (from, to, invitations) in new[] { ("Suite 12", "Dining 4", 0), ("Dining 4", "Suite 12", 1) })
+        {
+            Click(app, from);
+            app.WaitForAssertion(() => app.FindAll("label").First(l => l.TextContent.Trim() == to).QuerySelector("input")!.Change(true));
+            app.WaitForAssertion(() => Assert.Equal(invitations, app.FindAll("a[href*='guest-invitations']").Count));
+        }
+    }
+
+    [Fact]
     public async Task Confirming_attendance_posts_and_reloads_the_lists()
     {
         var gala = Guid.NewGuid();

@@ -14,6 +14,7 @@ public class HomeTests : GuestPortalTestContext
         {
             new { image = Image("api/media/1.jpg"), title = new { value = "First hero" }, subTitle = new { value = "Sub one" }, buttonTitle = new { value = "See events" }, content = new { value = "upcoming-events" } },
             new { image = Image("api/media/2.jpg"), title = new { value = "Second hero" }, subTitle = new { value = "Sub two" }, buttonTitle = new { value = "No link" } },
+            new { image = Image("api/media/3.jpg"), subTitle = new { value = "Only a subtitle" } },
         },
         ads = new[] { new { image = Image("api/media/ad.jpg") } },
         blocks = new[] { new { id = Guid.NewGuid(), title = "About", html = "<p>Block text</p>" } },
@@ -28,7 +29,8 @@ public class HomeTests : GuestPortalTestContext
         var app = await StartAsync("/home");
 
         app.WaitForAssertion(() => Assert.Contains("Block text", app.Markup));
-        Assert.Equal(new[] { "First hero", "Second hero" }, app.FindAll(".hero h1").Select(h => h.TextContent));
+        Assert.Equal(new[] { "First hero", "Second hero", "" }, app.FindAll(".hero h1").Select(h => h.TextContent));
+        Assert.Contains("Only a subtitle", app.Markup);
         Assert.Equal("See events", app.Find(".hero a.btn").TextContent);
         Assert.Single(app.FindAll(".hero a.btn"));
         Assert.NotEmpty(app.FindAll(".home-ads img"));

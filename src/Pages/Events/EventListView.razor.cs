@@ -925,19 +925,20 @@ namespace Tallabex.GuestPortal.Blazor.Pages.Events
             {
                 if (ev is ConfirmedEventDto confirmed)
                 {
+                    var showInvitation = ShowInvitation;
                     if (RestrictInvitationOnlyForSuites && AppStore.Location.Value is not null)
                     {
                         var location = AppStore.Location.Value;
 
                         if (location is not null && location.Type != Tallabex.Ordering.EventsStashes.StashTypeEnum.Private)
                         {
-                            ShowInvitation = false;
+                            showInvitation = false;
                         }
                     }
 
                     // Invitation needs the setting on, a selected location, and attendance already
                     // confirmed on this event.
-                    if (ShowInvitation && AppStore.Location.Value != null)
+                    if (showInvitation && AppStore.Location.Value != null)
                     {
                         if (confirmed.ConfirmAttendance)
                         {
@@ -1154,8 +1155,8 @@ namespace Tallabex.GuestPortal.Blazor.Pages.Events
                 // The order link has the form order/{content slug}/{location name}.
                 __builder.AddAttribute(296, "href", UrlHelper!.Url("order").AppendPathSegments(item.Content.Slug, AppStore.Location.Value?.Name).ToString());
                 __builder.AddAttribute(297, "class", "btn btn-md " + (Dark ? "btn-dark-outline" : "btn-surface-outline") + " typography-button w-full lg:w-fit xl:w-48 xl:ml-auto");
-                // The title is empty once the last order date has passed.
-                __builder.AddAttribute(298, "title", item.LastOrderDate <= DateTime.Now ? "" : $"Order catering by {item.LastOrderDate!.Value.ToString("ddd dd MMM yyyy - HH:mm")}");
+                // The title is empty once the last order date has passed, or when there is none.
+                __builder.AddAttribute(298, "title", item.LastOrderDate is null || item.LastOrderDate <= DateTime.Now ? "" : $"Order catering by {item.LastOrderDate!.Value.ToString("ddd dd MMM yyyy - HH:mm")}");
 
                 // "View Order" needs both dates passed. Otherwise Dining locations always show
                 // "Place Order", and other locations show "Update Order" only once an order
