@@ -757,7 +757,7 @@ namespace Tallabex.GuestPortal.Blazor.Pages.Events
                     // The image source falls back in order: the host logo's public URL, then
                     // EventsPath plus ev.Icon, then null.
                     var imageUrl = string.IsNullOrEmpty(ev.Content?.HostLogo?.Media?.PublicUrl)
-                        ? (ev.Icon.IIsNullOrEmpty() ? null : EventsPath.AppendPathSegment(ev.Icon).ToString())
+                        ? (ev.Icon.IsNullOrEmpty() ? null : EventsPath.AppendPathSegment(ev.Icon).ToString())
                         : UrlHelper.ToImageUrl(ev.Content.HostLogo.Media.PublicUrl);
 
                     __builder2.OpenElement(127, "div");

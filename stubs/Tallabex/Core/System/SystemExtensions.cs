@@ -23,7 +23,7 @@ public static class SystemExtensions
     public static IDisposable SubscribeAsync<T>(this IObservable<T> source, Func<T, Task> handler)
         => source.Select(value => Observable.FromAsync(() => handler(value))).Concat().Subscribe();
 
-    public static bool IIsNullOrEmpty(this string? value) => string.IsNullOrEmpty(value);
+    public static bool IsNullOrEmpty(this string? value) => string.IsNullOrEmpty(value);
 
     public static T As<T>(this object? value) => (T)value!;
 }
