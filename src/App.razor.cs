@@ -64,7 +64,7 @@ public class App : ComponentBase, IDisposable
 	private bool _managerLoaded;
 	private readonly CompositeDisposable _disposable = new();
 	private List<Assembly> _lazyLoadedAssemblies = new();
-	private bool GoogleAnalycsEnabled;
+	private bool GoogleAnalyticsEnabled;
 	private bool _isInitialized;
 
 	protected override void BuildRenderTree(RenderTreeBuilder __builder)
@@ -92,7 +92,7 @@ __builder2.AddAttribute(10, "Found", (Microsoft.AspNetCore.Components.RenderFrag
         // With App:RequredAuthorization on, an anonymous visitor on a page without
         // [AllowAnonymous] gets the sign-in page in the anonymous layout instead of the route, so
         // no page needs its own Authorize attribute for this.
-        if (RequredAuthorization && !allow && !CurrentUser.IsAuthenticated)
+        if (RequiredAuthorization && !allow && !CurrentUser.IsAuthenticated)
         {
             __builder3.OpenComponent<Microsoft.AspNetCore.Components.LayoutView>(11);
 __builder3.AddAttribute(12, "Layout", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Type>(typeof(AnonymousLayout)));
@@ -109,7 +109,7 @@ __builder3.CloseComponent();
 __builder3.AddAttribute(16, "RouteData", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.RouteData>(routeData));
 // Non-short-circuit '&' on two bools; the anonymous layout is used only when authorization is
 // required and the page allows anonymous access, otherwise MainLayout.
-__builder3.AddAttribute(17, "DefaultLayout", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Type>( RequredAuthorization & allow ? typeof(AnonymousLayout) : typeof(MainLayout)));
+__builder3.AddAttribute(17, "DefaultLayout", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Type>( RequiredAuthorization & allow ? typeof(AnonymousLayout) : typeof(MainLayout)));
 __builder3.AddAttribute(18, "NotAuthorized", (Microsoft.AspNetCore.Components.RenderFragment<Microsoft.AspNetCore.Components.Authorization.AuthenticationState>)((context) => (__builder4) => {
     __builder4.OpenComponent<Tallabex.GuestPortal.Shared.Pages.Auth.SignInPage>(19);
         __builder4.CloseComponent();
@@ -181,7 +181,7 @@ __builder.AddMarkupContent(47, "\r\n    ");
 		}
 	}
 
-	bool RequredAuthorization {get;set;}
+	bool RequiredAuthorization {get;set;}
 
 	/// <summary>
 	/// Lazy-loads the theme manager assembly only under debug logging; the name check keeps it from
@@ -215,7 +215,7 @@ __builder.AddMarkupContent(47, "\r\n    ");
 	/// </summary>
 	protected override async Task OnInitializedAsync()
 	{
-		RequredAuthorization = Configuration.GetValue<bool>("App:RequredAuthorization");
+		RequiredAuthorization = Configuration.GetValue<bool>("App:RequredAuthorization");
 		// The tenant's "Theme" value is passed through, or null when the tenant has none.
 		await ThemingManager.InitializeAsync(CurrentTenant.Values.GetOrDefault("Theme", null));
 		// Theme changes arrive outside the render cycle, so the re-render is marshalled through

@@ -27,7 +27,7 @@ public class Inventory : BasePage
         ItemsPerPage = 15
     };
 
-    protected GridItemsProvider<GuestInventoryDto>? itemsQueryable;
+    protected GridItemsProvider<GuestInventoryDto>? itemsProvider;
 
     protected override async Task OnInitializedAsync()
     {
@@ -36,7 +36,7 @@ public class Inventory : BasePage
 
         // Assigned before the first await, so the provider already exists when the grid first
         // renders. Each call builds a new request from the grid's current sort and page.
-        itemsQueryable = new GridItemsProvider<GuestInventoryDto>(async req =>
+        itemsProvider = new GridItemsProvider<GuestInventoryDto>(async req =>
         {
             var uri = Http.Request("guestinventory/list", "Api");
             req.SetSortAndPaging("GuestInventory", uri);
@@ -80,7 +80,7 @@ public class Inventory : BasePage
         builder.OpenComponent<HtmlGrid<GuestInventoryDto>>(11);
         // Rows are keyed by Id so re-sorting or paging reuses the matching row.
         builder.AddAttribute(12, "ItemKey", new Func<GuestInventoryDto, object>(x => x.Id));
-        builder.AddAttribute(13, "ItemsProvider", itemsQueryable);
+        builder.AddAttribute(13, "ItemsProvider", itemsProvider);
         builder.AddAttribute(14, "Pagination", pagination);
         builder.AddAttribute(15, "ChildContent", (RenderFragment)GridColumns);
         // Grid stays null until the first render has completed.
