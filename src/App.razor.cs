@@ -74,8 +74,8 @@ public class App : ComponentBase, IDisposable
 		if (_isInitialized)
 		{
 			   __builder.OpenComponent<Tallabex.AspNetCore.WebAssembly.Theming.Components.ThemeProvider>(0);
-__builder.AddAttribute(1, "Theme", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Tallabex.AspNetCore.WebAssembly.Theming.ITheme>(ThemingManager.CurrentTheme));
-__builder.AddAttribute(2, "DefaultScrollbar", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+__builder.AddAttribute(1, "Theme", ThemingManager.CurrentTheme);
+__builder.AddAttribute(2, "DefaultScrollbar", true);
 __builder.CloseComponent();
 __builder.AddMarkupContent(3, "\r\n    ");
    __builder.OpenComponent<Tallabex.AspNetCore.WebAssembly.Theming.Components.PopupProvider>(4);
@@ -83,8 +83,8 @@ __builder.AddMarkupContent(3, "\r\n    ");
    __builder.OpenComponent<Microsoft.AspNetCore.Components.Authorization.CascadingAuthenticationState>(5);
    __builder.AddAttribute(6, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
        __builder2.OpenComponent<Microsoft.AspNetCore.Components.Routing.Router>(7);
-__builder2.AddAttribute(8, "AppAssembly", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Reflection.Assembly>(RouterOptions.Value.AppAssembly));
-__builder2.AddAttribute(9, "AdditionalAssemblies", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.IEnumerable<System.Reflection.Assembly>>(RouterOptions.Value.AdditionalAssemblies));
+__builder2.AddAttribute(8, "AppAssembly", RouterOptions.Value.AppAssembly);
+__builder2.AddAttribute(9, "AdditionalAssemblies", RouterOptions.Value.AdditionalAssemblies);
 __builder2.AddAttribute(10, "Found", (Microsoft.AspNetCore.Components.RenderFragment<Microsoft.AspNetCore.Components.RouteData>)((routeData) => (__builder3) => {
    // The inherit flag is true, so a page whose base class carries [AllowAnonymous] also counts as
    // anonymous.
@@ -95,7 +95,7 @@ __builder2.AddAttribute(10, "Found", (Microsoft.AspNetCore.Components.RenderFrag
         if (RequiredAuthorization && !allow && !CurrentUser.IsAuthenticated)
         {
             __builder3.OpenComponent<Microsoft.AspNetCore.Components.LayoutView>(11);
-__builder3.AddAttribute(12, "Layout", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Type>(typeof(AnonymousLayout)));
+__builder3.AddAttribute(12, "Layout", typeof(AnonymousLayout));
 __builder3.AddAttribute(13, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder4) => {
     __builder4.OpenComponent<Tallabex.GuestPortal.Shared.Pages.Auth.SignInPage>(14);
         __builder4.CloseComponent();
@@ -106,10 +106,10 @@ __builder3.CloseComponent();
         else
         {
             __builder3.OpenComponent<Microsoft.AspNetCore.Components.Authorization.AuthorizeRouteView>(15);
-__builder3.AddAttribute(16, "RouteData", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.RouteData>(routeData));
+__builder3.AddAttribute(16, "RouteData", routeData);
 // Non-short-circuit '&' on two bools; the anonymous layout is used only when authorization is
 // required and the page allows anonymous access, otherwise MainLayout.
-__builder3.AddAttribute(17, "DefaultLayout", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Type>( RequiredAuthorization & allow ? typeof(AnonymousLayout) : typeof(MainLayout)));
+__builder3.AddAttribute(17, "DefaultLayout", RequiredAuthorization & allow ? typeof(AnonymousLayout) : typeof(MainLayout));
 __builder3.AddAttribute(18, "NotAuthorized", (Microsoft.AspNetCore.Components.RenderFragment<Microsoft.AspNetCore.Components.Authorization.AuthenticationState>)((context) => (__builder4) => {
     __builder4.OpenComponent<Tallabex.GuestPortal.Shared.Pages.Auth.SignInPage>(19);
         __builder4.CloseComponent();
@@ -125,7 +125,7 @@ __builder3.AddAttribute(20, "Authorizing", (Microsoft.AspNetCore.Components.Rend
                 __builder4.OpenComponent<Tallabex.AspNetCore.WebAssembly.Theming.Components.CircleFade>(27);
 __builder4.AddAttribute(28, "Color", "primary");
 __builder4.AddAttribute(29, "Size", "60px");
-__builder4.AddAttribute(30, "Center", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+__builder4.AddAttribute(30, "Center", true);
 __builder4.CloseComponent();
             __builder4.CloseElement();
         __builder4.CloseElement();
@@ -137,7 +137,7 @@ __builder3.CloseComponent();
 ));
 __builder2.AddAttribute(31, "NotFound", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) => {
     __builder3.OpenComponent<Microsoft.AspNetCore.Components.LayoutView>(32);
-__builder3.AddAttribute(33, "Layout", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Type>(typeof(MainLayout)));
+__builder3.AddAttribute(33, "Layout", typeof(MainLayout));
 __builder3.AddAttribute(34, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder4) => {
     __builder4.OpenComponent<Tallabex.GuestPortal.Shared.Errors.PageNotFound>(35);
         __builder4.CloseComponent();
@@ -166,11 +166,11 @@ __builder.CloseComponent();
 __builder.AddMarkupContent(39, "\r\n    ");
 __builder.OpenComponent<Tallabex.AspNetCore.WebAssembly.Theming.Components.DialogProvider>(40);
 __builder.AddAttribute(41, "Class", "theme-white p-0");
-__builder.AddAttribute(42, "FullWidth", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool?>(true));
-__builder.AddAttribute(43, "MaxWidth", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<OneOf.OneOf<int?, string>>("md"));
-__builder.AddAttribute(44, "CloseButton", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool?>(true));
-__builder.AddAttribute(45, "NoHeader", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool?>(false));
-__builder.AddAttribute(46, "Position", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Tallabex.AspNetCore.WebAssembly.Theming.Components.DialogPosition?>(Tallabex.AspNetCore.WebAssembly.Theming.Components.DialogPosition.Center));
+__builder.AddAttribute(42, "FullWidth", true);
+__builder.AddAttribute(43, "MaxWidth", (OneOf.OneOf<int?, string>)"md");
+__builder.AddAttribute(44, "CloseButton", true);
+__builder.AddAttribute(45, "NoHeader", false);
+__builder.AddAttribute(46, "Position", Tallabex.AspNetCore.WebAssembly.Theming.Components.DialogPosition.Center);
 __builder.CloseComponent();
 __builder.AddMarkupContent(47, "\r\n    ");
    __builder.OpenComponent<Tallabex.AspNetCore.WebAssembly.Theming.Components.Notification>(48);

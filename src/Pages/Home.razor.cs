@@ -57,8 +57,8 @@ public sealed class Home : ContentPage<LandingPageDto>
             builder.AddAttribute(5, "Class", "aspect-4/5 md:aspect-auto md:h-[460px] 2xl:h-[540px] 3xl:h-[640px] relative hero bg-hero text-white");
             builder.AddAttribute(6, "Items", Page.Hero);
             builder.AddAttribute(7, "Image", Page.PrimaryImage);
-            builder.AddAttribute(8, "Width", (int?)1920);
-            builder.AddAttribute(9, "Height", (int?)840);
+            builder.AddAttribute(8, "Width", 1920);
+            builder.AddAttribute(9, "Height", 840);
             builder.AddAttribute(10, "ChildContent", new RenderFragment<HeroRegionDto>(HeroBanner));
             // Keyed by page id so a different page gets a fresh HeroBanners instance instead of
             // reusing the previous one's state.
@@ -81,7 +81,7 @@ public sealed class Home : ContentPage<LandingPageDto>
             builder.AddAttribute(39, "Class", "event-card w-full bg-dark text-dark-text flex flex-col gap-4 pt-4 pb-6 xl:min-h-[690px] rounded-default");
             builder.AddAttribute(40, "Dark", true);
             // The preview shows at most four events. MoreEventsLink leads to the full list.
-            builder.AddAttribute(41, "EventCount", (int?)4);
+            builder.AddAttribute(41, "EventCount", 4);
             builder.AddAttribute(42, "ChildContent", (RenderFragment)MoreEventsLink);
             builder.CloseComponent();
             builder.CloseElement();
@@ -138,8 +138,8 @@ public sealed class Home : ContentPage<LandingPageDto>
     {
         builder.OpenComponent<ImageField>(11);
         builder.AddAttribute(12, "Model", banner.Image);
-        builder.AddAttribute(13, "Width", (int?)1920);
-        builder.AddAttribute(14, "Height", (int?)840);
+        builder.AddAttribute(13, "Width", 1920);
+        builder.AddAttribute(14, "Height", 840);
         builder.AddAttribute(15, "ObjectPosition", default(ObjectPosition));
         builder.AddAttribute(16, "Class", "h-full w-full");
         builder.CloseComponent();

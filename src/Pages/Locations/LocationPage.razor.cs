@@ -131,8 +131,8 @@ public sealed class LocationPage : ContentPage<LocationPageDto>
                 // image and permalink.
                 content.AddAttribute(24, "Model", location.LocationPost?.PrimaryImage);
                 content.AddAttribute(25, "Class", "absolute md:relative xl:absolute inset-0 w-full h-full object-cover");
-                content.AddAttribute(26, "Width", (int?)800);
-                content.AddAttribute(27, "Height", (int?)600);
+                content.AddAttribute(26, "Width", 800);
+                content.AddAttribute(27, "Height", 600);
                 content.CloseComponent();
                 content.CloseElement();
 

@@ -93,7 +93,7 @@ public sealed class LocationPost : ContentPost<LocationPostDto>
             builder.AddAttribute(21, "Class", "h-[188px] md:h-auto xl:h-[540px] max-h-[540px] w-full");
             builder.AddAttribute(22, "Items", Page.Hero);
             builder.AddAttribute(23, "Image", Page.PrimaryImage);
-            builder.AddAttribute(24, "Width", (int?)1024);
+            builder.AddAttribute(24, "Width", 1024);
             // Keyed by page id so navigating to another location recreates the banner rather than
             // patching the previous one.
             builder.SetKey(Page.Id);

@@ -117,7 +117,7 @@ public class Inventory : BasePage
         builder.OpenComponent<PropertyColumn<GuestInventoryDto, string>>(23);
         builder.AddAttribute(24, "Property", (Expression<Func<GuestInventoryDto, string>>)(c => c.Name));
         builder.AddAttribute(25, "Title", "Name");
-        builder.AddAttribute(26, "Sortable", (bool?)true);
+        builder.AddAttribute(26, "Sortable", true);
         builder.CloseComponent();
         builder.AddMarkupContent(27, "\r\n            ");
 
@@ -125,7 +125,7 @@ public class Inventory : BasePage
         builder.OpenComponent<PropertyColumn<GuestInventoryDto, double>>(28);
         builder.AddAttribute(29, "Property", (Expression<Func<GuestInventoryDto, double>>)(c => c.Quantity));
         builder.AddAttribute(30, "Title", "Quantity");
-        builder.AddAttribute(31, "Sortable", (bool?)true);
+        builder.AddAttribute(31, "Sortable", true);
         builder.CloseComponent();
         builder.AddMarkupContent(32, "\r\n            ");
 
