@@ -51,16 +51,14 @@ namespace Tallabex.GuestPortal.Blazor.Shared
         {
             try
             {
-                // The body is the CloneJson result of the theme currently held by the panel. That
-                // may differ from ThemingManager's current theme after a select change.
-                Theme data = _theme.CloneJson();
-
                 // The theme name becomes the last path segment, and Flurl escapes characters that
                 // are not legal in a path. For example, a theme named "Tel" posts to
-                // application-configuration/update-theme/Tel through the "Api" client.
-                IFlurlRequest request = Http.Request("application-configuration/update-theme", "Api")
-                    .AppendPathSegment(_theme.GetName());
-                await request.PostJsonAsync(data);
+                // application-configuration/update-theme/Tel through the "Api" client. The body is
+                // the CloneJson result of the theme currently held by the panel. That may differ
+                // from ThemingManager's current theme after a select change.
+                await Http.Request("application-configuration/update-theme", "Api")
+                    .AppendPathSegment(_theme.GetName())
+                    .PostJsonAsync(_theme.CloneJson());
             }
             catch (Exception e)
             {
@@ -85,9 +83,8 @@ namespace Tallabex.GuestPortal.Blazor.Shared
         private void ChangeTheme(ChangeEventArgs value)
         {
             // Matches by exact, case-sensitive name. If no theme matches, the result is null, and
-            // so is _theme after the cast below.
-            ITheme theme = ThemingManager.GetThemes().FirstOrDefault(w => w.GetName() == value.Value.ToString());
-            _theme = theme as Theme;
+            // so is _theme after the cast.
+            _theme = ThemingManager.GetThemes().FirstOrDefault(w => w.GetName() == value.Value.ToString()) as Theme;
         }
         
         /// <summary>

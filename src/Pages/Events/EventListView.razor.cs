@@ -220,7 +220,7 @@ namespace Tallabex.GuestPortal.Blazor.Pages.Events
                         });
                 }
 
-                var ev = await StateService.GetOrAddValue(nameof(UpcomingEventListDto),
+                UpcomingEvents = await StateService.GetOrAddValue(nameof(UpcomingEventListDto),
                     async () =>
                     {
                         var response = await Http.Request("events/upcoming", "Api")
@@ -231,9 +231,6 @@ namespace Tallabex.GuestPortal.Blazor.Pages.Events
                             .ReceiveJson<UpcomingEventListDto>();
                         return response.Events;
                     });
-
-                UpcomingEvents = ev;
-
             }
             catch (Exception ex)
             {
@@ -255,7 +252,7 @@ namespace Tallabex.GuestPortal.Blazor.Pages.Events
             // Dropdown is captured only when the dropdown renders, which happens only when there
             // is at least one stash. The location items that call this method exist only in that
             // case.
-            await (Dropdown!.CloseMenu(immediate: true));
+            await Dropdown!.CloseMenu(immediate: true);
             AppStore.Location.Value = location;
             await LoadEventsAsync();
         }
@@ -360,7 +357,7 @@ namespace Tallabex.GuestPortal.Blazor.Pages.Events
 
                 // The OperationResult response is not inspected. A failure can only reach the
                 // catch block as an exception.
-                var response = await Http
+                await Http
                     .Request("events/confirm-attendance", "Api")
                     .PostJsonAsync(new ConfirmEventAttendanceDto(@event.Id, AppStore.Location.Value.Id, @event.IsAdditional))
                     .ReceiveJson<OperationResult<bool>>();
@@ -400,7 +397,7 @@ namespace Tallabex.GuestPortal.Blazor.Pages.Events
                     return;
                 }
 
-                var response = await Http
+                await Http
                     .Request("events/confirm-attendance", "Api")
                     .PostJsonAsync(new ConfirmEventAttendanceDto(@event.Id, AppStore.Location.Value.Id, @event.IsAdditional))
                     .ReceiveJson<OperationResult<bool>>();
@@ -442,7 +439,7 @@ namespace Tallabex.GuestPortal.Blazor.Pages.Events
                     return;
                 }
 
-                var response = await Http
+                await Http
                     .Request("events/unconfirm-attendance", "Api")
                     .PostJsonAsync(new UnConfirmEventAttendanceDto(ev.Id, AppStore.Location.Value.Id))
                     .ReceiveJson<OperationResult<bool>>();
@@ -1156,7 +1153,7 @@ namespace Tallabex.GuestPortal.Blazor.Pages.Events
                 __builder.AddAttribute(296, "href", UrlHelper!.Url("order").AppendPathSegments(item.Content.Slug, AppStore.Location.Value?.Name).ToString());
                 __builder.AddAttribute(297, "class", "btn btn-md " + (Dark ? "btn-dark-outline" : "btn-surface-outline") + " typography-button w-full lg:w-fit xl:w-48 xl:ml-auto");
                 // The title is empty once the last order date has passed, or when there is none.
-                __builder.AddAttribute(298, "title", item.LastOrderDate is null || item.LastOrderDate <= DateTime.Now ? "" : $"Order catering by {item.LastOrderDate!.Value.ToString("ddd dd MMM yyyy - HH:mm")}");
+                __builder.AddAttribute(298, "title", item.LastOrderDate is null || item.LastOrderDate <= DateTime.Now ? "" : $"Order catering by {item.LastOrderDate.Value.ToString("ddd dd MMM yyyy - HH:mm")}");
 
                 // "View Order" needs both dates passed. Otherwise Dining locations always show
                 // "Place Order", and other locations show "Update Order" only once an order

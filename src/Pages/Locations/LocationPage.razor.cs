@@ -53,7 +53,7 @@ public sealed class LocationPage : ContentPage<LocationPageDto>
         {
             // Keyed "LocationListDto" in the state service, so later visits in the session reuse
             // the stored list; the HTTP response itself is also memory-cached for 60 seconds.
-            var result = await StateService.GetOrAddValue(
+            Locations = await StateService.GetOrAddValue(
                 "LocationListDto",
                 () => Http
                     .Request("stashes/guest-stashes", "Api")
@@ -62,9 +62,6 @@ public sealed class LocationPage : ContentPage<LocationPageDto>
                         AbsoluteExpirationRelativeToNow = TimeSpan.FromSeconds(60)
                     })
                     .GetJsonAsync<LocationListDto>());
-
-
-            Locations = result;
         }
         catch (Exception ex)
         {
